@@ -1,0 +1,12 @@
+namespace Cyrivik.Syrevo.Communication.JCDAO
+{
+    /// <summary>
+    /// Sound output setting: a volume level and an on/off switch.
+    /// </summary>
+    public class OutputSoundSyncRelayInfo
+    {
+        public int Volume { get; set; }
+
+        public bool IsSoundOn { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+
+namespace Cyrivik.Syrevo.Communication.JCDAO
+{
+    /// <summary>
+    /// Holds the linear input-to-temperature mapping for this port.
+    /// </summary>
+    [Serializable]
+    public class PortSibVoltageInfo
+    {
+        public LinearSensorConversion Conversion { get; set; }
+    }
+}

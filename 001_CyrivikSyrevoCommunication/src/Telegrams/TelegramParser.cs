@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace Cyrivik.Syrevo.Communication.Telegrams
+{
+    internal class TelegramParser
+    {
+        /// <summary>
+        /// The buffer is static, so every call shares it. Parse one stream at a time.
+        /// </summary>
+        static readonly IList<byte> m_Buffer = new List<byte>(256);
+
+        static string ReadLine(Stream stream)
+        {
+            m_Buffer.Clear();
+            while (true)
+            {
+                var b = stream.ReadByte();
+                // End of stream before a line feed throws IOException, discarding the partial
+                // line.
+                if (b == -1)
+                    throw new IOException();
+
+                if (b == '\n' )
+                    break;
+
+                // Carriage returns are dropped anywhere in the line, not only before the line
+                // feed. The bytes are decoded as ASCII.
+                if( b!= '\r')
+                    m_Buffer.Add((byte)b);
+            }
+            return Encoding.ASCII.GetString(m_Buffer.ToArray(), 0, m_Buffer.Count);
+        }
+
+        public static bool ParseHeader(Stream stream, TelegramHeader header, ref string line)
+        {
+            line = ReadLine(stream);
+            // An empty line ends the header block. False is also returned for a line without a
+            // colon, and line holds the text in both cases.
+            if (line.Length == 0)
+                return false;
+
+            return header.AddHeader(line);
+        }
+    }
+}

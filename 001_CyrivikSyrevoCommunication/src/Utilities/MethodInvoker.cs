@@ -1,0 +1,7 @@
+namespace Cyrivik.Syrevo.Communication.Utilities
+{
+	/// <summary>
+	/// Method Invoker delegate
+	/// </summary>
+	public delegate void MethodInvoker();
+}
