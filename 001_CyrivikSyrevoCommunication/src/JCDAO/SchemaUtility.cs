@@ -37,6 +37,10 @@ namespace Cyrivik.Syrevo.Communication.JCDAO
             XmlSerializer serializer = new XmlSerializer(typeof(XmlSchema));
 
             XmlSchema schema = (XmlSchema)serializer.Deserialize(schemaFile);
+            // A deserialized schema lists its types in SchemaTypes only once it is compiled.
+            var compiled = new XmlSchemaSet();
+            compiled.Add(schema);
+            compiled.Compile();
             return schema;
         }
     }
