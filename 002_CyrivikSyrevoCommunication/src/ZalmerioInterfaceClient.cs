@@ -57,24 +57,24 @@ namespace Cyrivik.Syrevo.Communication
 			switch (Tunit) 
 			{
 				case 0:
-					return TemperatureUnitType.TemperatureUnitCelsius;
+					return TemperatureUnitType.Celsius;
 				case 1:
-					return TemperatureUnitType.TemperatureUnitFahrenheit;
+					return TemperatureUnitType.Fahrenheit;
 				case 2:
-					return TemperatureUnitType.TemperatureUnitKelvin;
+					return TemperatureUnitType.Kelvin;
 				default:
-					return TemperatureUnitType.TemperatureUnitCelsius;
+					return TemperatureUnitType.Celsius;
 			}
 		}
 		private int TempUnitFromXTC(Cyrivik.Syrevo.Communication.JCDAO.TemperatureUnitType Tunit)
 		{
 			switch (Tunit) 
 			{
-				case TemperatureUnitType.TemperatureUnitCelsius:
+				case TemperatureUnitType.Celsius:
 					return 0;
-				case TemperatureUnitType.TemperatureUnitKelvin:
+				case TemperatureUnitType.Kelvin:
 					return 2;
-				case TemperatureUnitType.TemperatureUnitFahrenheit:
+				case TemperatureUnitType.Fahrenheit:
 					return 1;
 				default:
 					return 0;
@@ -337,7 +337,7 @@ namespace Cyrivik.Syrevo.Communication
 					{
 						CalibratorStateType StateInfo;
 						StateInfo = m_DorleTiaClient.CalibratorManager.CalibratorMode.CalibratorState;
-						if (StateInfo == CalibratorStateType.CalibratorStateIdle )
+						if (StateInfo == CalibratorStateType.Idle )
 						{
 							if (!m_DorleTiaClient.AccessManager.IsLoggedOn)
 							{
@@ -1043,7 +1043,7 @@ namespace Cyrivik.Syrevo.Communication
 				case 1:
 					// The input type is set only on the local copy of the status; the port
 					// conversion written below is what reaches the device.
-					CBstatus.Input.InputType = InputType.InputTypeSibVoltage;
+					CBstatus.Input.InputType = InputType.DUT_U;
 					PortSibVoltageInfo Volt = ((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort;
 					Volt.Conversion.LowTemp = Temperature.FromCelsius(ConvData.InputMinTemp);
 					Volt.Conversion.HighTemp = Temperature.FromCelsius(ConvData.InputMaxTemp);
@@ -1052,7 +1052,7 @@ namespace Cyrivik.Syrevo.Communication
 					((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort = Volt;
 					break;
 				case 2:
-					CBstatus.Input.InputType = InputType.InputTypeSibCurrent;
+					CBstatus.Input.InputType = InputType.DUT_I;
 					PortSibCurrentInfo Curr = ((ISensorManager) m_DorleTiaClient.SensorManager).SibCurrentPort;
 					Curr.Conversion.LowTemp = Temperature.FromCelsius(ConvData.InputMinTemp);
 					Curr.Conversion.HighTemp = Temperature.FromCelsius(ConvData.InputMaxTemp);
@@ -1147,37 +1147,37 @@ namespace Cyrivik.Syrevo.Communication
 			switch (obj.InputTyp) 
 			{
 				case 0:
-					St = SensorType.SensorOff;
+					St = SensorType.None;
 					break;
 				case 1:
 					PortSibRTDInfo Rtd = ((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort;
 					Rtd.SensorType = obj.InputName;
 					Rtd.Config.Wires = obj.Wires;
 					((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort = Rtd;
-					St = SensorType.SensorTypeRtd;
+					St = SensorType.RTD;
 					break;
 				case 2:
 					PortSibRTDInfo Rtd2 = ((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort;
 					Rtd2.SensorType = obj.InputName;
 					Rtd2.Config.Wires = obj.Wires;
 					((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort = Rtd2;
-					St = SensorType.SensorTypeRtd;
+					St = SensorType.RTD;
 					break;
 				case 7:
 					// For current and voltage, the port is read and written back unchanged. Only
 					// the port type below changes.
 					PortSibCurrentInfo Curr = ((ISensorManager) m_DorleTiaClient.SensorManager).SibCurrentPort;
 					((ISensorManager) m_DorleTiaClient.SensorManager).SibCurrentPort = Curr;
-					St = SensorType.SensorTypeCurrent;
+					St = SensorType.Ampere;
 					break;
 				case 6:
 					PortSibVoltageInfo Volt = ((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort;
 					((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort = Volt;
-					St = SensorType.SensorTypeVolt;
+					St = SensorType.Voltage;
 					break;
 				case 5:
 					PortSibTCInfo STC = ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort;
-					St = SensorType.SensorTypeTc;
+					St = SensorType.TC;
 					STC.SensorType = obj.InputName;
 					STC.ColdJunction.Mode = (ColdJunctionCompensationInfo.CompensationMode) obj.CJMode;
 					STC.ColdJunction.ManualTemp = Temperature.FromCelsius(obj.CJComp);
@@ -1502,7 +1502,7 @@ namespace Cyrivik.Syrevo.Communication
 					T.Sensor.CalPeriod = XRef.Sens_CalPeriod;
 					T.Sensor.MinPhysVal = XRef.Sens_MinTemp;
 					T.Sensor.MaxPhysVal = XRef.Sens_MaxTemp;
-					T.Sensor.ElecSigType = Cyrivik.Syrevo.Communication.JCDAO.SensorTemplate.ElecSigTypeEnum.ResistancePerI;
+					T.Sensor.ElecSigType = Cyrivik.Syrevo.Communication.JCDAO.SensorTemplate.ElecSigTypeEnum.ResistanceSensor;
 					T.Sensor.MapMeth = (Cyrivik.Syrevo.Communication.JCDAO.SensorTemplate.MapMethEnum) XRef.Sens_MapMeth;
 					T.Sensor.MaxElecVal = XRef.Sens_MaxElecVal;
 					T.Sensor.MinElecVal = XRef.Sens_MinElecVal;
@@ -1752,7 +1752,7 @@ namespace Cyrivik.Syrevo.Communication
 			Cyrivik.Syrevo.Communication.JCDAO.SensorTemplateTc TempT = XDif.Sensor as Cyrivik.Syrevo.Communication.JCDAO.SensorTemplateTc;
 			if (TempT != null) 
 			{
-				TempT.CJSource = Cyrivik.Syrevo.Communication.JCDAO.SensorTemplateTc.CJSourceEnum.CompensationOff;
+				TempT.CJSource = Cyrivik.Syrevo.Communication.JCDAO.SensorTemplateTc.CJSourceEnum.CjcRequired;
 				TempT.RtdCoefR0 = 100;
 				TempT.RtdCoefA = 0;
 				TempT.RtdCoefB = 0;
@@ -1794,7 +1794,7 @@ namespace Cyrivik.Syrevo.Communication
 					T.Sensor.CalPeriod = XDif.Sens_CalPeriod;
 					T.Sensor.MinPhysVal = XDif.Sens_MinTemp;
 					T.Sensor.MaxPhysVal = XDif.Sens_MaxTemp;
-					T.Sensor.ElecSigType = Cyrivik.Syrevo.Communication.JCDAO.SensorTemplate.ElecSigTypeEnum.Voltage;
+					T.Sensor.ElecSigType = Cyrivik.Syrevo.Communication.JCDAO.SensorTemplate.ElecSigTypeEnum.VoltageSensor;
 					T.Sensor.MapMeth = Cyrivik.Syrevo.Communication.JCDAO.SensorTemplate.MapMethEnum.Thermocouple;
 					T.Sensor.MaxElecVal = XDif.Sens_MaxElecVal;
 					T.Sensor.MinElecVal = XDif.Sens_MinElecVal;
