@@ -207,11 +207,11 @@ namespace Cyrivik.Syrevo.Communication
         {
             var assembly = Assembly.GetExecutingAssembly();
             // CodeBase is a URI, so the directory comes back as "file:\C:\..." on the desktop and
-            // the prefix is stripped; on WinCE the path is used as is.
+            // as "file:/dir" under Mono, and the prefix is stripped; on WinCE the path is used as is.
             var path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
             OperatingSystem os = Environment.OSVersion;
             if (os.Platform != PlatformID.WinCE)
-                path = path.Replace("file:\\", "");
+                path = path.Replace("file:\\", "").Replace("file:", "");
             return path;
         }
 

@@ -8,13 +8,12 @@ namespace Cyrivik.Syrevo.Communication.Telegrams
     internal class TelegramParser
     {
         /// <summary>
-        /// The buffer is static, so every call shares it. Parse one stream at a time.
+        /// Each call has its own buffer, so the streams of several transports can be parsed at
+        /// once.
         /// </summary>
-        static readonly IList<byte> m_Buffer = new List<byte>(256);
-
         static string ReadLine(Stream stream)
         {
-            m_Buffer.Clear();
+            IList<byte> buffer = new List<byte>(256);
             while (true)
             {
                 var b = stream.ReadByte();
@@ -29,9 +28,9 @@ namespace Cyrivik.Syrevo.Communication.Telegrams
                 // Carriage returns are dropped anywhere in the line, not only before the line
                 // feed. The bytes are decoded as ASCII.
                 if( b!= '\r')
-                    m_Buffer.Add((byte)b);
+                    buffer.Add((byte)b);
             }
-            return Encoding.ASCII.GetString(m_Buffer.ToArray(), 0, m_Buffer.Count);
+            return Encoding.ASCII.GetString(buffer.ToArray(), 0, buffer.Count);
         }
 
         public static bool ParseHeader(Stream stream, TelegramHeader header, ref string line)
