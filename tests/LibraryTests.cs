@@ -172,6 +172,14 @@ namespace Cyrivik.Tests
                 test.WorkorderDeleteResult(order.UniqueID, 0);
                 Assert.Equal("R2", test.Workorders.Single(w => w.UniqueID == order.UniqueID).CalibrationResults.CalibrationTestResults.Single().ReferenceSensorSerial);
                 Assert.Equal(CalibrationTestState.NotRunning, test.Status.State);
+                var changed = new ManualResetEvent(false);
+                test.CalibrationTestStatusChanged += () => changed.Set();
+                test.CalibrationTestCommand(CalibrationTestCmd.Start, Temperature.FromCelsius(50));
+                Assert.Equal(CalibrationTestCmd.Start, Engine.Test.LastCommand);
+                Assert.Equal(CalibrationTestState.Running, test.Status.State);
+                Assert.True(changed.WaitOne(5000));
+                test.CalibrationTestCommand(CalibrationTestCmd.Stop, Temperature.NaN);
+                Assert.Equal(CalibrationTestState.Stopped, test.Status.State);
                 test.WorkorderDelete(order.UniqueID);
                 Assert.Empty(test.Workorders.Where(w => w.UniqueID == order.UniqueID));
             });

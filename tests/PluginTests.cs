@@ -146,7 +146,8 @@ namespace Cyrivik.Tests
             Assert.Equal(5, m_Calibrator.Engine.Calibrator.PIDLoopParameters.Primary.K.Value);
             Assert.Equal(-99999, m_Plugin.ReadPidParms(6).AL);
             Assert.False(m_Plugin.WritePidPars(new TPidParms { PIDSelect = 6 }));
-            Assert.Equal(m_Calibrator.Engine.Calibrator.GlobalPIDCoefficient.Value, m_Plugin.ReadTSPidParm_100());
+            Assert.True(m_Plugin.WriteTSPidParm_101(0.75));
+            Assert.Equal(0.75, m_Plugin.ReadTSPidParm_100());
         }
 
         [Fact]
@@ -302,7 +303,7 @@ namespace Cyrivik.Tests
             {
                 ManufacturerId = 17, ModelNumber = 3, VersionNumber = 2, SerialNumberExtended = "XR-100", CoefType = coefType,
                 Sens_MinTemp = -50, Sens_MaxTemp = 420, Sens_CalInitials = "AB", CalDate_year = 2024, CalDate_month = 5, CalDate_day = 6,
-                Sens_CalPeriod = 365, CVD_R0 = 100.02f, CVD_A = 3.9e-3f, CVD_B = -5.8e-7f, CVD_C = -4.2e-12f,
+                Sens_CalPeriod = 365, MaxExcitation = 0.005, Excitation = 0.001, CVD_R0 = 100.02f, CVD_A = 3.9e-3f, CVD_B = -5.8e-7f, CVD_C = -4.2e-12f,
                 ITS90_RTPW = 25.5f, ITS90_AHR = 1e-4f, ITS90_BHR = 2e-5f, ITS90_ALR = 3e-4f, ITS90_BLR = 4e-5f, ITS90_WHR = 1.1f
             };
         }
@@ -317,6 +318,8 @@ namespace Cyrivik.Tests
             Assert.Equal(0, read.CoefType);
             Assert.Equal(100.02f, read.CVD_R0);
             Assert.Equal(2024, read.CalDate_year);
+            Assert.Equal(0.005, read.MaxExcitation);
+            Assert.Equal(0.001, read.Excitation);
             var status = new TStatusXRefXDiff { XRefStatus = 1 };
             Assert.True(m_Plugin.GetXRefXDiffStatus_60(ref status));
             Assert.Equal(1, status.XRefStatus);
@@ -333,10 +336,15 @@ namespace Cyrivik.Tests
             var update = Teds(1);
             update.ModelNumber = 9;
             update.Sens_CalInitials = "CD";
+            update.ITS90_RTPW = 25.25f;
             Assert.True(m_Plugin.UpdateSysCalibData_301(false, update));
             m_Plugin.ReadXRefCoef_62(ref read);
             Assert.Equal(9, read.ModelNumber);
             Assert.Equal("CD", read.Sens_CalInitials);
+            Assert.Equal(25.5f, read.ITS90_RTPW);
+            Assert.True(m_Plugin.UpdateSysCalibData_301(true, update));
+            m_Plugin.ReadXRefCoef_62(ref read);
+            Assert.Equal(25.25f, read.ITS90_RTPW);
         }
 
         [Fact]
@@ -367,6 +375,9 @@ namespace Cyrivik.Tests
             var adj = m_Plugin.ReadSensorAdj_68(4);
             Assert.Equal(1.002, adj.A_Coef, 9);
             Assert.Equal(-0.01, adj.B_Coef, 9);
+            Assert.True(m_Plugin.WriteSensorAdj_69(3, 0.98, 0.02));
+            Assert.Equal(0.98, m_Plugin.ReadSensorAdj_68(3).A_Coef, 9);
+            Assert.Equal(1, m_Plugin.ReadSensorAdj_68(6).A_Coef, 9);
             Assert.Equal(-99999, m_Plugin.ReadSensorAdj_68(8).A_Coef);
             Assert.False(m_Plugin.WriteSensorAdj_69(8, 1, 0));
         }
@@ -380,6 +391,21 @@ namespace Cyrivik.Tests
             Assert.Equal((byte)InputType.INT_RTD, rtd.MeasureUnitType);
             Assert.Equal(70, m_Plugin.ReadInternData_70(3).TempCelcius, 6);
             Assert.Equal(8, m_Plugin.ReadInternData_70(9).IntDataSelect);
+        }
+
+        [Fact]
+        public void ColdJunctionIsWrittenAndTheAutomaticValueRead()
+        {
+            Assert.True(m_Plugin.WriteCJ_53(new TColdJunction { CJMode = 1, CJValueMan = 21.5 }));
+            var cj = new TColdJunction();
+            Assert.True(m_Plugin.ReadCJ_52(ref cj));
+            Assert.Equal(1, cj.CJMode);
+            Assert.Equal(21.5, cj.CJValueMan, 6);
+            m_Calibrator.Engine.Sensors.Ambient = Temperature.FromCelsius(26);
+            m_Plugin.WriteCJInputAdjustment_79(0.1);
+            Assert.True(m_Plugin.ReadCJ_52(ref cj));
+            Assert.Equal(26.1, cj.CJValueAuto, 6);
+            Assert.Equal(cj.CJValueAuto, m_Plugin.ReadInternData_70(7).TempCelcius, 6);
         }
 
         [Fact]
@@ -425,6 +451,19 @@ namespace Cyrivik.Tests
             Assert.True(m_Plugin.ReadSilent_112());
             Assert.True(m_Plugin.ActivateSilent_113(false));
             Assert.False(m_Plugin.ReadSilent_112());
+            Assert.True(m_Plugin.WriteFpscFactors_115(new TFPSCfactors { Factor1 = 0.5, Factor2 = 1.5, Factor3 = 2.5, Factor4 = 3.5 }));
+            var fpsc = new TFPSCfactors();
+            Assert.True(m_Plugin.ReadFpscFactors_114(ref fpsc));
+            Assert.Equal(new[] { 0.5, 1.5, 2.5, 3.5 }, new[] { fpsc.Factor1, fpsc.Factor2, fpsc.Factor3, fpsc.Factor4 });
+        }
+
+        [Fact]
+        public void CalibrationInfoDescribesTheDevice()
+        {
+            var info = m_Plugin.GetCalInfo();
+            Assert.Contains("Serial:" + m_Calibrator.Engine.Calibrator.SerialNumber, info);
+            Assert.Contains("ModelId:4125", info);
+            Assert.Contains("HasFPSC:True", info);
         }
     }
 }

@@ -1069,19 +1069,19 @@ namespace Cyrivik.Syrevo.Communication
 		{
 			CJData.CJMode = (int) ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort.ColdJunction.Mode;
 			CJData.CJValueMan = (double) ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort.ColdJunction.ManualTemp.Celsius;
-			// The automatic cold-junction value is not read from the device; 99 is returned as a
-			// fixed placeholder.
-			CJData.CJValueAuto = 99;
+			CJData.CJValueAuto = m_DorleTiaClient.SensorManager.SensorCJAmbientStatus.Input.TemperatureValue.Celsius;
 			return true;
 		}
 		public bool WriteCJ_53(TColdJunction CJData)
 		{
-			ColdJunctionCompensationInfo CJInfo = ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort.ColdJunction;
+			PortSibTCInfo STC = ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort;
+			ColdJunctionCompensationInfo CJInfo = STC.ColdJunction;
 			// The host's mode int is cast straight to the compensation enum, so its codes must
 			// match the enum values.
 			CJInfo.Mode = (ColdJunctionCompensationInfo.CompensationMode) CJData.CJMode;
 			CJInfo.ManualTemp = Temperature.FromCelsius(CJData.CJValueMan);
-			((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort.ColdJunction = CJInfo;
+			STC.ColdJunction = CJInfo;
+			((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort = STC;
 			return true;
 		}
 		public bool ReadSutConfiguration_54(ref TSutConfig obj)
@@ -1398,7 +1398,7 @@ namespace Cyrivik.Syrevo.Communication
 					if (Rtd != null) 
 					{
 						XRef.MaxExcitation = Rtd.ExciteAmplMax;
-						XRef.Excitation = Rtd.ExciteAmplMax;
+						XRef.Excitation = Rtd.ExciteAmplNom;
 						XRef.Selfheating = Rtd.SelfHeating;
 						var RtdCoefCvD = Rtd.Coef as SensorTemplateRtd.RtdCoefCvD;
 						var RtdCoefIts90 = Rtd.Coef as SensorTemplateRtd.RtdCoefIts90;
@@ -1512,7 +1512,7 @@ namespace Cyrivik.Syrevo.Communication
 					if (Rtd != null) 
 					{
 						Rtd.ExciteAmplMax = XRef.MaxExcitation;
-						Rtd.ExciteAmplMax = XRef.Excitation;
+						Rtd.ExciteAmplNom = XRef.Excitation;
 						Rtd.SelfHeating = XRef.Selfheating;
 						Cyrivik.Syrevo.Communication.JCDAO.SensorTemplateRtd.RtdCoefIts90 RtdIts90;
 						Cyrivik.Syrevo.Communication.JCDAO.SensorTemplateRtd.RtdCoefCvD RtdCvd;
@@ -1600,8 +1600,8 @@ namespace Cyrivik.Syrevo.Communication
 				{
 					T.ModelNumber = SysCal.ModelNumber;
 					T.Sensor.CalInitials = SysCal.Sens_CalInitials;
-					// Only the model number, initials and date are updated here. The coefficient
-					// object built when coef is true is not assigned to the sensor.
+					// The model number, initials and date are updated here, and with coef the
+					// ITS-90 coefficients of the XREF sensor.
 					DateTime TimeO = new DateTime(SysCal.CalDate_year,SysCal.CalDate_month,SysCal.CalDate_day);
 					T.Sensor.CalDate = TimeO;
 					if (coef)
@@ -1617,6 +1617,7 @@ namespace Cyrivik.Syrevo.Communication
 						RtdIts90.BLR = SysCal.ITS90_BLR;
 						RtdIts90.CLR = SysCal.ITS90_CLR;
 						RtdIts90.W = SysCal.ITS90_WHR;
+						((Cyrivik.Syrevo.Communication.JCDAO.SensorTemplateRtd) T.Sensor).Coef = RtdIts90;
 					}
 					PortRibXREFInfo IPort = ((ISensorManager) m_DorleTiaClient.SensorManager).RibXREFPort;
 					IPort.Teds = T;
@@ -1928,8 +1929,8 @@ namespace Cyrivik.Syrevo.Communication
 					CTK2 = m_DorleTiaClient.SensorManager.SibCJCPortAdjustment;
 					CTK2.A = ACoef;
 					CTK2.B = BCoef;
-					m_DorleTiaClient.SensorManager.SibRTD400PortAdjustment = CTK2;
-					return false;  /* CJC is not fully implemented(on off not switching) */ 
+					m_DorleTiaClient.SensorManager.SibCJCPortAdjustment = CTK2;
+					return true;
 				case 4:
 					InputAdjustmentInfo CTK3;
 					CTK3 = m_DorleTiaClient.SensorManager.RibXRefPortAdjustment;
@@ -2128,6 +2129,7 @@ namespace Cyrivik.Syrevo.Communication
 		}
 		public bool WriteTSPidParm_101(double TS)
 		{
+			m_DorleTiaClient.CalibratorManager.GlobalPIDCoefficient = TS;
 			return true;
 		}
 		public bool ReadCB_ADConverterValues_104(ref TCB_AdConvData CB_ADData)
@@ -2353,6 +2355,7 @@ namespace Cyrivik.Syrevo.Communication
 			temp.F2 = (JCDouble) fpsc.Factor2;
 			temp.F3 = (JCDouble) fpsc.Factor3;
 			temp.F4 = (JCDouble) fpsc.Factor4;
+			m_DorleTiaClient.CalibratorManager.FPSCRegulationFactors = temp;
 			return true;
 		}
 		public string GetCalInfo()
@@ -2506,7 +2509,6 @@ namespace Cyrivik.Syrevo.Communication
 							break;
 						}
 					}
-					comObj = null;
 					// Only names with a port number above zero are listed. A name with no number
 					// after "(COM" leaves comNo at 0 and is skipped.
 					if (comNo > 0) 

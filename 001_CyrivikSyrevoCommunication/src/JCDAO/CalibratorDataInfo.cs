@@ -190,6 +190,29 @@ namespace Cyrivik.Syrevo.Communication.JCDAO
         public bool IsReferenceInputBoardCalibrated { get; set; }
         public bool IsSensorInputBoardCalibrated { get; set; }
         #endregion
+
+        public override string ToString()
+        {
+            return "[Serial:" + Serial
+                   + ", ModelId:" + ModelId
+                   + ", Model:" + ModelName
+                   + ", ProtocolVersion:" + ProtocolVersion
+                   + ", CBSWVersion:" + CBSWVersion
+                   + ", CBHWVersion:" + CBHWVersion
+                   + ", InstrumentType:" + InstrumentType
+                   + ", HasSilentMode:" + HasSilentMode
+                   + ", HasFPSC:" + HasFPSC
+                   + ", HasStirrer:" + HasStirrer
+                   + ", FactoryMinMaxSetTemperature:" + Limits(FactoryMinMaxSetTemperature)
+                   + ", MinMaxSetTemperature:" + Limits(MinMaxSetTemperature)
+                   + ", MainFreq:" + MainFreq
+                   + "]";
+        }
+
+        private static string Limits(MinMaxTemperatureInfo limits)
+        {
+            return limits == null ? "" : limits.MinTemperature + " - " + limits.MaxTemperature;
+        }
         
     }
 

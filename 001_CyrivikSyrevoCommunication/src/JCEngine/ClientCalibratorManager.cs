@@ -243,6 +243,10 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
                 TelegramValue<JCDouble> telegram = this.Client.SubmitGetRequestTelegram<GlobalPIDCoefficient>();
                 return telegram.Value;
             }
+            set
+            {
+                this.Client.SubmitSetRequestTelegram(new GlobalPIDCoefficient { Value = value });
+            }
         }
 
         public PIDCollectionInfo PIDLoopParameters

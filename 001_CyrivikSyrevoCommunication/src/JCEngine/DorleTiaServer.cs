@@ -205,7 +205,8 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
           var telegramValueType = dic.ValueProperty.PropertyType;
           // If the telegram's Value fits the single parameter, it is passed whole. Otherwise each
           // method parameter is filled from a Value property of the same name, ignoring case, and
-          // of the exact parameter type.
+          // of the exact parameter type; without one, a parameter of the Value's own type gets the
+          // Value and any other its default.
           if (callParams.Length == 1 && (telegramValueType.IsSubclassOf(callParams[0].ParameterType) || telegramValueType == callParams[0].ParameterType))
           {
             p = new[] {param};
@@ -217,7 +218,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
             for(int i = 0; i < callParams.Length;i++)
             {
               var paramProp = telegramValueType.GetProperty(callParams[i].Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase, null, callParams[i].ParameterType, new Type[0], null);
-              p[i] = paramProp.GetValue(param, null);
+              p[i] = paramProp != null ? paramProp.GetValue(param, null) : (callParams[i].ParameterType == telegramValueType ? param : null);
             }
           }
         }

@@ -31,6 +31,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
         JCDouble GlobalPIDCoefficient
         {
             get;
+            set;
         }
 
         [InterfaceStatus( InterfaceStatusAttribute.Status.Done, 1, "-", InterfaceStatusAttribute.UIStatus.ZalmerioCalcOnly )]
