@@ -27,7 +27,8 @@ namespace Cyrivik.Tests
         public void Start()
         {
             Engine = new CalibratorEngine();
-            m_Server = Engine.Serve(DorleTiamunicationSettings.DefaultPort, null);
+            // COM9 is not on this machine: the stand-in serves TCP all the same.
+            m_Server = Engine.Serve(DorleTiamunicationSettings.DefaultPort, "COM9");
         }
 
         public void Stop()

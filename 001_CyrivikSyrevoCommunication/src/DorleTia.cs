@@ -481,9 +481,11 @@ namespace Cyrivik.Syrevo.Communication
 
         private void HandleReceiverException(Exception e)
         {
-            // Closes and reopens the same transport and blocks until connected again.
+            // Closes and reopens the same transport and blocks until connected again; the new
+            // connection starts in XML mode.
             if (m_RunReceiver && m_Transport !=null)
             {
+                m_asciiCom = null;
                 m_Transport.Close();
                 m_Transport.Open();
                 m_Transport.WaitForConnection();

@@ -63,7 +63,7 @@ namespace CalibratorStandIn
             set
             {
                 if (!UserMinMaxSetTemperature.WithinLimits(value))
-                    throw new IllegalTemperatureException("Set temperature " + value + " is outside the limits");
+                    throw new IllegalTemperatureException("Set temperature " + value.Kelvin + " K is outside the user limits");
                 m_SetTemperature = value;
                 m_SetTime = DateTime.Now;
                 CalibratorEngine.Raise(SETTemperatureChanged);
