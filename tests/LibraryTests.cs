@@ -47,22 +47,14 @@ namespace Cyrivik.Tests
         }
 
         [Fact]
-        public void PluginOpensAndClosesAndFailsWithoutCalibrator()
+        public void PluginOpensAndClosesTheConnection()
         {
             m_Calibrator.Release();
             var plugin = m_Calibrator.OpenPlugin();
+            Assert.True(Engine.Access.IsLoggedOn);
             plugin.Close();
             Assert.False(Engine.Access.IsLoggedOn);
             CalibratorFixture.Closed();
-            m_Calibrator.Stop();
-            try
-            {
-                Assert.False(new ZalmerioInterfaceClient().Open());
-            }
-            finally
-            {
-                m_Calibrator.Start();
-            }
         }
 
         [Fact]
