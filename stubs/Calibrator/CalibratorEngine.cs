@@ -19,8 +19,8 @@ namespace CalibratorStandIn
         {
             Config = new CalibratorConfigData();
             Access = new AccessManager();
-            Sensors = new SensorManager(this);
             Calibrator = new CalibratorManager(this);
+            Sensors = new SensorManager(this);
             Test = new CalibrationTest(this);
         }
 

@@ -22,7 +22,7 @@ namespace CalibratorStandIn
         public SensorManager(CalibratorEngine engine)
         {
             m_Engine = engine;
-            UserMinMaxSetTemperature = new MinMaxTemperatureInfo { MinTemperature = Temperature.FromCelsius(-25), MaxTemperature = Temperature.FromCelsius(250) };
+            UserMinMaxSetTemperature = FactoryMinMaxSetTemperature.Copy();
             CbIREFPort = new PortCbIREFInfo { Coefficients = new TemperatureCalcCoefficientsInfo { R0 = 100, A = 3.9083e-3, B = -5.775e-7, C = -4.183e-12 } };
             CbTC1Port = new PortCbTC1Info { Coefficients = new TemperatureCalcCoefficientsInfo { R0 = 0, A = 0, B = 1, C = 0 } };
             CbTC2Port = new PortCbTC2Info { Coefficients = new TemperatureCalcCoefficientsInfo { R0 = 0, A = 0, B = 1, C = 0 } };
@@ -160,6 +160,14 @@ namespace CalibratorStandIn
             return celsius < 0 ? r + r0 * c * (celsius - 100) * celsius * celsius * celsius : r;
         }
 
+        /// <summary>
+        /// Resistance of a standard Pt100 at the given temperature.
+        /// </summary>
+        private static double Pt100(double celsius)
+        {
+            return CvD(100, 3.9083e-3, -5.775e-7, -4.183e-12, celsius);
+        }
+
         private static Measurement Reading(InputType type, double input, Temperature temperature)
         {
             return new Measurement { InputType = type, InputValue = input, TemperatureValue = temperature };
@@ -191,8 +199,7 @@ namespace CalibratorStandIn
             var teds = RibXREFPort.Teds;
             var rtd = teds == null ? null : teds.Sensor as SensorTemplateRtd;
             var cvd = rtd == null ? null : rtd.Coef as SensorTemplateRtd.RtdCoefCvD;
-            return cvd == null || cvd.R0 == 0 ? Reading(InputType.REF_RTD, CvD(100, 3.9083e-3, -5.775e-7, -4.183e-12, t.Celsius), t)
-                : Reading(InputType.REF_RTD, CvD(cvd.R0, cvd.A, cvd.B, cvd.C, t.Celsius), t);
+            return Reading(InputType.REF_RTD, cvd == null || cvd.R0 == 0 ? Pt100(t.Celsius) : CvD(cvd.R0, cvd.A, cvd.B, cvd.C, t.Celsius), t);
         }
 
         private Measurement SensorInput(Temperature t)
@@ -204,7 +211,7 @@ namespace CalibratorStandIn
                 case SensorType.Ampere:
                     return Reading(InputType.DUT_I, Linear(SibCurrentPort.Conversion, t), t);
                 case SensorType.RTD:
-                    return Reading(InputType.DUT_RTD_400, CvD(100, 3.9083e-3, -5.775e-7, -4.183e-12, t.Celsius), t);
+                    return Reading(InputType.DUT_RTD_400, Pt100(t.Celsius), t);
                 case SensorType.TC:
                     return Thermocouple(InputType.DUT_TC, t);
                 default:
@@ -254,7 +261,7 @@ namespace CalibratorStandIn
             get
             {
                 var cj = ColdJunction;
-                return new SensorCJAmbientStatusInfo { Input = Reading(InputType.INT_CJ, CvD(100, 3.9083e-3, -5.775e-7, -4.183e-12, cj.Celsius), cj) };
+                return new SensorCJAmbientStatusInfo { Input = Reading(InputType.INT_CJ, Pt100(cj.Celsius), cj) };
             }
         }
 
@@ -317,7 +324,7 @@ namespace CalibratorStandIn
                 var t = m_SetTemperature;
                 return new SIBADConverterInfo
                 {
-                    RTD = Converter(Reading(InputType.DUT_RTD_400, CvD(100, 3.9083e-3, -5.775e-7, -4.183e-12, t.Celsius), t)),
+                    RTD = Converter(Reading(InputType.DUT_RTD_400, Pt100(t.Celsius), t)),
                     TC = Converter(Thermocouple(InputType.DUT_TC, t)),
                     Volt = Converter(Reading(InputType.DUT_U, Linear(SibVoltagePort.Conversion, t), t)),
                     Current = Converter(Reading(InputType.DUT_I, Linear(SibCurrentPort.Conversion, t), t)),
