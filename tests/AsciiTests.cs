@@ -84,6 +84,15 @@ namespace Cyrivik.Tests
                 Assert.Equal("<ASCII protocol activated>", Send(stream, new StreamReader(stream, Encoding.ASCII), "ascii+"));
             }
             CalibratorFixture.Closed();
+            using (var tcp = new TcpClient())
+            {
+                // A terminal that resets the connection rather than closing it.
+                tcp.Connect(IPAddress.Loopback, DorleTiamunicationSettings.DefaultPort);
+                tcp.GetStream().ReadTimeout = 10000;
+                Assert.Equal("<ASCII protocol activated>", Send(tcp.GetStream(), new StreamReader(tcp.GetStream(), Encoding.ASCII), "ascii+"));
+                tcp.LingerState = new LingerOption(true, 0);
+            }
+            CalibratorFixture.Closed();
             Assert.Equal(1, m_Calibrator.Plugin.Remote_2(false, 0));
         }
 

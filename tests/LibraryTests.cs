@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Cyrivik.Syrevo.Communication;
@@ -61,11 +62,23 @@ namespace Cyrivik.Tests
         public void DefaultConnectionSettingsAreWhatOpenReads()
         {
             m_Calibrator.Release();
+            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TransportSetting.xml"));
+            Assert.False(new DorleTia().Open());
             new DorleTia().CreateDefaultConnectionSettings();
             var dorleTia = new DorleTia();
             Assert.True(dorleTia.TransportLayerValid);
             Assert.Contains("Port: 17001", dorleTia.GetConnectionString());
-            var client = new DorleTiaClient();
+            var client = new DorleTiaClient { SendTimeOut = 5000 };
+            m_Calibrator.Stop();
+            try
+            {
+                Assert.False(client.Open());
+            }
+            finally
+            {
+                m_Calibrator.Start();
+            }
+            CalibratorFixture.Closed();
             Assert.True(client.Open());
             Assert.True(client.AccessManager.LogOn());
             client.Dispose();
@@ -205,6 +218,7 @@ namespace Cyrivik.Tests
                 try
                 {
                     Assert.Equal("Telegram not allowed", Refusal(() => { var t = client.SensorManager.SETTemperature; }));
+                    Assert.Equal("Telegram not allowed", Refusal(() => client.CalibratorManager.SetOptionCode(0x55, 12)));
                     Assert.True(client.AccessManager.LogOn());
                 }
                 finally

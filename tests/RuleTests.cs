@@ -1,6 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading;
+using System.Xml.Serialization;
 using System.Xml.Schema;
 using Cyrivik.Syrevo.Communication;
 using Cyrivik.Syrevo.Communication.JCDAO;
@@ -39,6 +42,30 @@ namespace Cyrivik.Tests
             Assert.True(((TelegramValue<bool>)serializer.GetTelegram(serializer.GetBytes(reply, reply.GetType()), reply.GetType().FullName)).Value);
             Assert.Null(serializer.GetTelegram(Encoding.UTF8.GetBytes("<broken"), sent.GetType().FullName));
             Assert.Equal(typeof(SerialNumber), serializer.DetermineType(Encoding.UTF8.GetString(serializer.GetBytes(new SerialNumber { Value = "x" }, typeof(SerialNumber)))));
+            Assert.NotEmpty(serializer.GetBytes(new CallerTelegram { Value = "x" }, typeof(CallerTelegram)));
+
+            var values = new XmlSerializer(typeof(JCDouble[]));
+            var text = new StringWriter();
+            values.Serialize(text, new JCDouble[] { 1.5, double.MaxValue });
+            Assert.Equal(new[] { 1.5, double.MaxValue }, Array.ConvertAll((JCDouble[])values.Deserialize(new StringReader(text.ToString())), v => v.Value));
+        }
+
+        /// <summary>
+        /// A telegram type of the library's caller, not of the library.
+        /// </summary>
+        public class CallerTelegram : TelegramValue<string>
+        {
+        }
+
+        [Fact]
+        public void SemaphoreCountsEachSignalOnce()
+        {
+            var semaphore = new CESemaphore();
+            Assert.False(semaphore.Wait(50));
+            semaphore.Signal();
+            Assert.True(semaphore.Wait(50));
+            Assert.False(semaphore.Wait(50));
+            Assert.Equal(0, semaphore.Count);
         }
 
         [Fact]
@@ -76,6 +103,16 @@ namespace Cyrivik.Tests
             Assert.Throws<ArgumentException>(() => ascii.GetTelegramFromCmdLine("sloperate? 1"));
             Assert.Throws<ArgumentException>(() => ascii.GetTelegramFromCmdLine("livesensors 1"));
             Assert.Throws<FormatException>(() => ascii.GetTelegramFromCmdLine("stirrerspeed fast"));
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(310.25, ((SETTemperature)ascii.GetTelegramFromCmdLine("settemperature 310.25")).Value.Kelvin, 9);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Cyrivik.Syrevo.Communication.JCDAO;
@@ -94,7 +95,7 @@ namespace Cyrivik.Syrevo.Communication
         /// unknown command, a wrong argument count, or a value command that takes no arguments. A
         /// value that does not parse lets the FormatException or ArgumentException from
         /// double.Parse, int.Parse, bool.Parse or Enum.Parse escape unchanged. Numbers are parsed
-        /// with the current culture, after commas have already been turned into points.
+        /// with the invariant culture, after commas have already been turned into points.
         /// </summary>
         public Telegram GetTelegramFromCmdLine(string cmdLine)
         {
@@ -153,7 +154,7 @@ namespace Cyrivik.Syrevo.Communication
                 }
                 else if (clazz == typeof (SETTemperature) && parts.Length == 2)
                 {
-                    ((TelegramValue<Temperature>) t).Value = Temperature.FromKelvin(double.Parse(parts[1]));
+                    ((TelegramValue<Temperature>) t).Value = Temperature.FromKelvin(double.Parse(parts[1], CultureInfo.InvariantCulture));
                 }
                 else if (clazz == typeof (TemperatureUnit) && parts.Length == 2)
                 {
@@ -169,25 +170,25 @@ namespace Cyrivik.Syrevo.Communication
                 {
                     ((TelegramValue<MinMaxTemperatureInfo>) t).Value = new MinMaxTemperatureInfo
                                                                            {
-                                                                               MaxTemperature = Temperature.FromKelvin(double.Parse(parts[1])),
-                                                                               MinTemperature = Temperature.FromKelvin(double.Parse(parts[2]))
+                                                                               MaxTemperature = Temperature.FromKelvin(double.Parse(parts[1], CultureInfo.InvariantCulture)),
+                                                                               MinTemperature = Temperature.FromKelvin(double.Parse(parts[2], CultureInfo.InvariantCulture))
                                                                            };
                 }
                 else if (clazz == typeof (SlopeRate) && parts.Length == 2)
                 {
-                        ((TelegramValue<TemperatureSpan>) t).Value = TemperatureSpan.FromKelvin(double.Parse(parts[1]));
+                        ((TelegramValue<TemperatureSpan>) t).Value = TemperatureSpan.FromKelvin(double.Parse(parts[1], CultureInfo.InvariantCulture));
                 }
                 else if (clazz == typeof (StabilitySetup) && parts.Length == 9)
                 {
                     ((TelegramValue<StabilitySetupInfo>) t).Value = new StabilitySetupInfo
                                                                      {
-                                                                         IREFStabilityTime = (JCDouble) double.Parse(parts[1]),
-                                                                         IREFStabilityTolerance = TemperatureSpan.FromKelvin(double.Parse(parts[2])),
-                                                                         IREFExtendedStabilityTime = (JCDouble) double.Parse(parts[3]),
-                                                                         XREFStabilityTime = (JCDouble) double.Parse(parts[4]),
-                                                                         XREFStabilityTolerance = TemperatureSpan.FromKelvin(double.Parse(parts[5])),
-                                                                         SENSORStabilityTime = (JCDouble) double.Parse(parts[6]),
-                                                                         SENSORStabilityTolerance = TemperatureSpan.FromKelvin(double.Parse(parts[7])),
+                                                                         IREFStabilityTime = (JCDouble) double.Parse(parts[1], CultureInfo.InvariantCulture),
+                                                                         IREFStabilityTolerance = TemperatureSpan.FromKelvin(double.Parse(parts[2], CultureInfo.InvariantCulture)),
+                                                                         IREFExtendedStabilityTime = (JCDouble) double.Parse(parts[3], CultureInfo.InvariantCulture),
+                                                                         XREFStabilityTime = (JCDouble) double.Parse(parts[4], CultureInfo.InvariantCulture),
+                                                                         XREFStabilityTolerance = TemperatureSpan.FromKelvin(double.Parse(parts[5], CultureInfo.InvariantCulture)),
+                                                                         SENSORStabilityTime = (JCDouble) double.Parse(parts[6], CultureInfo.InvariantCulture),
+                                                                         SENSORStabilityTolerance = TemperatureSpan.FromKelvin(double.Parse(parts[7], CultureInfo.InvariantCulture)),
                                                                          SENSORStabilityEnabled = bool.Parse(parts[8])
                                                                      };
                 }
@@ -205,7 +206,7 @@ namespace Cyrivik.Syrevo.Communication
                                 Mode =
                                     (ColdJunctionCompensationInfo.CompensationMode)
                                     Enum.Parse(typeof (ColdJunctionCompensationInfo.CompensationMode), parts[1], true),
-                                ManualTemp = Temperature.FromKelvin(double.Parse(parts[2]))
+                                ManualTemp = Temperature.FromKelvin(double.Parse(parts[2], CultureInfo.InvariantCulture))
                             },
                         SensorType = parts[3].ToUpper()
                     };
@@ -231,10 +232,10 @@ namespace Cyrivik.Syrevo.Communication
                                                                             Conversion =
                                                                                 new LinearSensorConversion
                                                                                     {
-                                                                                        LowTemp = Temperature.FromKelvin(double.Parse(parts[1])),
-                                                                                        HighTemp = Temperature.FromKelvin(double.Parse(parts[2])),
-                                                                                        LowInput = (JCDouble) double.Parse(parts[3]),
-                                                                                        HighInput = (JCDouble) double.Parse(parts[4])
+                                                                                        LowTemp = Temperature.FromKelvin(double.Parse(parts[1], CultureInfo.InvariantCulture)),
+                                                                                        HighTemp = Temperature.FromKelvin(double.Parse(parts[2], CultureInfo.InvariantCulture)),
+                                                                                        LowInput = (JCDouble) double.Parse(parts[3], CultureInfo.InvariantCulture),
+                                                                                        HighInput = (JCDouble) double.Parse(parts[4], CultureInfo.InvariantCulture)
                                                                                     }
                                                                         };
                 }
@@ -245,10 +246,10 @@ namespace Cyrivik.Syrevo.Communication
                                                                             Conversion =
                                                                                 new LinearSensorConversion
                                                                                     {
-                                                                                        LowTemp = Temperature.FromKelvin(double.Parse(parts[1])),
-                                                                                        HighTemp = Temperature.FromKelvin(double.Parse(parts[2])),
-                                                                                        LowInput = (JCDouble) double.Parse(parts[3]),
-                                                                                        HighInput = (JCDouble) double.Parse(parts[4])
+                                                                                        LowTemp = Temperature.FromKelvin(double.Parse(parts[1], CultureInfo.InvariantCulture)),
+                                                                                        HighTemp = Temperature.FromKelvin(double.Parse(parts[2], CultureInfo.InvariantCulture)),
+                                                                                        LowInput = (JCDouble) double.Parse(parts[3], CultureInfo.InvariantCulture),
+                                                                                        HighInput = (JCDouble) double.Parse(parts[4], CultureInfo.InvariantCulture)
                                                                                     }
                                                                         };
                 }

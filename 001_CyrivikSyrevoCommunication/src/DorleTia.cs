@@ -34,7 +34,7 @@ namespace Cyrivik.Syrevo.Communication
         private int m_SequenceNumber;
 
         private readonly Queue<Package> m_OutQueue = new Queue<Package>();
-        private readonly CESemaphore m_OutQueueCESemaphore = new CESemaphore();
+        private CESemaphore m_OutQueueCESemaphore = new CESemaphore();
 
         private DorleTiamunicationSettings m_TransportSettings;
 
@@ -60,8 +60,19 @@ namespace Cyrivik.Syrevo.Communication
 
         public bool Open()
         {
+            // Without settings there is no transport to open.
+            if (m_Transport == null)
+                return false;
             if (m_RunSender == false && m_RunReceiver == false)
             {
+                // A closed semaphore stays closed, so each start gets a new one; packages left unsent
+                // by an earlier connection are dropped.
+                lock (m_OutQueue)
+                {
+                    m_OutQueue.Clear();
+                    m_OutQueueCESemaphore.Dispose();
+                    m_OutQueueCESemaphore = new CESemaphore();
+                }
                 // COM gets 5 retries, so up to 6 attempts with 200 ms between them; TCP/IP gets a
                 // single attempt. retries only ends at -1 when every attempt failed.
                 int retries = (m_TransportSettings.TransportType == DorleTiamunicationSettings.TransportLayerType.COM) ? COMOpenRetryAttempts :0;
@@ -522,7 +533,7 @@ namespace Cyrivik.Syrevo.Communication
 
         /// <summary>
         /// Clearing the flags lets both loops exit after their current pass. Also called from the
-        /// client when a reply times out.
+        /// client when a reply times out; a later Open starts the loops again.
         /// </summary>
         public void Close()
         {

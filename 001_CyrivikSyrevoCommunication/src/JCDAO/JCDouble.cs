@@ -42,12 +42,15 @@ namespace Cyrivik.Syrevo.Communication.JCDAO
         }
         /// <summary>
         /// Reads the "val" attribute; the names NaN, MinValue and MaxValue map to the matching
-        /// double constants, and any other text goes through an invariant-culture parse.
+        /// double constants, and any other text goes through an invariant-culture parse. The
+        /// reader is left after the element, as the serializer expects.
         /// </summary>
         public void ReadXml(XmlReader reader)
         {
             reader.MoveToAttribute("val");
             string val = reader.ReadContentAsString();
+            reader.MoveToElement();
+            reader.Skip();
             if (val == "NaN")
                 Value = double.NaN;
             else if (val == "MinValue")

@@ -33,10 +33,11 @@ namespace Cyrivik.Syrevo.Communication.JCDAO
                 throw new System.ArgumentNullException("schemaName");
 
             Assembly assembly = Assembly.GetExecutingAssembly();
-            Stream schemaFile = assembly.GetManifestResourceStream(schemaName);
             XmlSerializer serializer = new XmlSerializer(typeof(XmlSchema));
 
-            XmlSchema schema = (XmlSchema)serializer.Deserialize(schemaFile);
+            XmlSchema schema;
+            using (Stream schemaFile = assembly.GetManifestResourceStream(schemaName))
+                schema = (XmlSchema)serializer.Deserialize(schemaFile);
             // A deserialized schema lists its types in SchemaTypes only once it is compiled.
             var compiled = new XmlSchemaSet();
             compiled.Add(schema);

@@ -24,21 +24,20 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
             // member.
             client.RegisterEventHandler(typeof(RibXREFPortChanged), delegate(Telegram telegram)
             {
-                // The null check skips the call when nothing is subscribed, since raising an event
-                // with no handlers would throw. The event is read twice, so an unsubscribe between
-                // the check and the call can still leave it null.
-                if (RibXREFPortChanged != null) { RibXREFPortChanged(); }
+                // The event is read once, so the call is skipped when nothing is subscribed, even
+                // if the last handler is removed on another thread meanwhile.
+                RibXREFPortChanged?.Invoke();
             });
             client.RegisterEventHandler(typeof(RibXDIFFPortChanged), delegate(Telegram telegram)
             {
-                if (RibXDIFFPortChanged != null) { RibXDIFFPortChanged(); }
+                RibXDIFFPortChanged?.Invoke();
             });
             // SETTemperatureChanged has no matching property setter hook, so the event is raised
             // only when the calibrator sends the notification, not when this client sets
             // SETTemperature.
             client.RegisterEventHandler(typeof(SETTemperatureChanged), delegate(Telegram telegram)
             {
-                if (SETTemperatureChanged != null) { SETTemperatureChanged(); }
+                SETTemperatureChanged?.Invoke();
             });
         }
 

@@ -33,12 +33,13 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
 
         internal delegate void TelegramEventHandler(Telegram telegram);
         private readonly IDictionary<Type, TelegramEventHandler> m_EventHandlers = new Dictionary<Type, TelegramEventHandler>();
+        private readonly TextWriterTraceListener m_ErrorLog = new TextWriterTraceListener("DorleTiaClientError.log");
 
         public DorleTiaClient()
         {
-            // Debug output goes to DorleTiaClientError.log in the working directory; AutoFlush
-            // writes each trace line at once.
-            Debug.Listeners.Add( new TextWriterTraceListener("DorleTiaClientError.log") );
+            // Debug output goes to DorleTiaClientError.log in the working directory until Dispose;
+            // AutoFlush writes each trace line at once.
+            Debug.Listeners.Add( m_ErrorLog );
             Trace.AutoFlush = true;
 
             m_DorleTia = new DorleTia();
@@ -177,8 +178,10 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
             T reply;
             try
             {
-                reply = SendSyncTelegram<T>(telegram, SendTimeOut);
-                HandleError(reply);
+                // An error reply has the request's type, not T, so it is checked before the cast.
+                Telegram received = SendSyncTelegram<Telegram>(telegram, SendTimeOut);
+                HandleError(received);
+                reply = received as T;
             }
             catch (SendFailedException e)
             {
@@ -205,6 +208,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
             where T : Telegram
         {
             int seq;
+            AutoResetEvent waitEvent;
             // Sending and registering under one lock means OnTelegramReceived, which takes the
             // same lock, cannot see the reply before its wait event exists.
             lock (m_EventList)
@@ -214,17 +218,18 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
                 {
                     throw new SendFailedException("Send failed in client");
                 }
-                m_EventList[seq] = new AutoResetEvent(false);
+                m_EventList[seq] = waitEvent = new AutoResetEvent(false);
             }
 
             // On timeout the entry is removed so a late reply is dropped, and the connection is
             // closed.
-            if (m_EventList[seq].WaitOne(timeOut, false) == false)
+            if (waitEvent.WaitOne(timeOut, false) == false)
             {
                 lock (m_EventList)
                 {
                     m_EventList.Remove(seq);
                 }
+                waitEvent.Close();
                 m_DorleTia.Close();
                 throw new SubmitTimeoutException("Server didn't respond within the time limit");
             }
@@ -237,6 +242,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
                 val = m_TelegramList[seq];
                 m_TelegramList.Remove(seq);
             }
+            waitEvent.Close();
             // Yields null when the reply is of another type than T.
             return val as T;
         }
@@ -330,6 +336,8 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
             {
                 if (m_DorleTia != null)
                     m_DorleTia.Dispose();
+                Debug.Listeners.Remove(m_ErrorLog);
+                m_ErrorLog.Close();
 
                 GC.SuppressFinalize(this);
                 m_Disposed = true;

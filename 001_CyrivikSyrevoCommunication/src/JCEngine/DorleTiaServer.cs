@@ -27,6 +27,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
     private bool m_Disposed;
     private IDictionary<Type, TelegramHandler> m_TelegramHandlers;
     private List<Type> m_AllowedRemoteTelegrams;
+    private readonly List<MethodInvoker> m_UnhookEventHandlers = new List<MethodInvoker>();
     private bool m_IsPTC;
     private DorleTiamunicationSettings.TransportLayerType m_ComChannel;
     private IZalmerioEngine Engine { get; set; }
@@ -162,7 +163,8 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
 
     private void HookEventHandler(EventInfo eventInfo, Type telegramType, object engine)
     {
-      eventInfo.AddEventHandler(engine, new MethodInvoker(() =>
+      MethodInvoker handler;
+      eventInfo.AddEventHandler(engine, handler = new MethodInvoker(() =>
       {
         // Events are forwarded only while remote mode is active. Otherwise they are dropped, not
         // queued.
@@ -171,6 +173,9 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
           SubmitEventTelegram( Activator.CreateInstance(telegramType) as Telegram);
         }
       }));
+      // Dispose removes the handler again, so the engine does not keep raising into a closed
+      // server.
+      m_UnhookEventHandlers.Add(() => eventInfo.RemoveEventHandler(engine, handler));
     }
 
     private void HookCallHandler(MethodInfo method, Type telegramType, object engineTarget)
@@ -499,14 +504,15 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
         else
         {
           currentCalibratorException.InnerException = calibratorException;
+          currentCalibratorException = calibratorException;
         }
 
         ce = ce.InnerException;
       } while (ce != null);
       
       // Only request telegrams get an error reply. Errors for any other command type are dropped
-      // without sending anything.
-      switch(e.Data.TelegramType)
+      // without sending anything, and so are those for a telegram with no Data.
+      switch(e.Data?.TelegramType)
       {
         case TelegramCommandType.CallRequest:
           SubmitCallResponseTelegram(telegram, e);
@@ -524,6 +530,9 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
     {
       if (!m_Disposed)
       {
+        Engine.AccessManager.RemoteStatusChanged -= AccessManager_RemoteStatusChanged;
+        m_UnhookEventHandlers.ForEach(unhook => unhook());
+
         if (m_DorleTiamunicationCOM != null)
         {
           m_DorleTiamunicationCOM.Dispose();

@@ -12,7 +12,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
         public event MethodInvoker RemoteStatusChanged;
 
         public ClientAccessManager(DorleTiaClient client) : base(client)
-        { client.RegisterEventHandler(typeof(Cyrivik.Syrevo.Communication.Telegrams.JCAPI.AccessManager.RemoteStatusChanged), telegram => { if (RemoteStatusChanged != null) RemoteStatusChanged(); }); }
+        { client.RegisterEventHandler(typeof(Cyrivik.Syrevo.Communication.Telegrams.JCAPI.AccessManager.RemoteStatusChanged), telegram => { RemoteStatusChanged?.Invoke(); }); }
 
         /// <summary>
         /// Returns true only when the reply carries no Error.

@@ -18,7 +18,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
         /// Forwards the device's status-changed telegram as a parameterless event.
         /// </summary>
         public ClientCalibrationTest(DorleTiaClient client) : base(client)
-        { client.RegisterEventHandler(typeof(Cyrivik.Syrevo.Communication.Telegrams.JCAPI.CalibrationTest.CalibrationTestStatusChanged), telegram => { if (CalibrationTestStatusChanged != null) CalibrationTestStatusChanged(); }); }
+        { client.RegisterEventHandler(typeof(Cyrivik.Syrevo.Communication.Telegrams.JCAPI.CalibrationTest.CalibrationTestStatusChanged), telegram => { CalibrationTestStatusChanged?.Invoke(); }); }
 
         /// <summary>
         /// Sends the partial work order to the device and returns the work order it sends back.

@@ -271,6 +271,9 @@ namespace Cyrivik.Syrevo.Communication.Transport
                         }
                     }
                     catch (ObjectDisposedException) { }
+                    // A peer that already dropped the connection makes Shutdown throw; the
+                    // stream and listener below are closed all the same.
+                    catch (SocketException) { }
                     if (m_TcpClient != null)
                     {
                         m_TcpClient.Close();

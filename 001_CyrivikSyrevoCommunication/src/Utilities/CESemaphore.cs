@@ -38,8 +38,11 @@ namespace Cyrivik.Syrevo.Communication.Utilities
         /// </summary>
         public void Clear()
         {
-            m_ItemCounter = 0;
-            m_WaitEvent.Reset();
+            lock (m_Sync)
+            {
+                m_ItemCounter = 0;
+                m_WaitEvent.Reset();
+            }
         }
 
         public void Signal()
@@ -55,10 +58,13 @@ namespace Cyrivik.Syrevo.Communication.Utilities
         {
             // A timeout of 0 means wait forever, not poll.
             var retVal = timeout == 0 ? m_WaitEvent.WaitOne() : m_WaitEvent.WaitOne(timeout, false);
-            // Once closed, Wait returns false without touching the count.
+            // Once closed, Wait returns false without touching the count. A timeout, or a signal
+            // that another waiter woken by the same Set has already taken, also returns false.
             if (m_Closed) return false;
             lock (m_Sync)
             {
+                if (!retVal || m_ItemCounter == 0)
+                    return false;
                 m_ItemCounter--;
                 if (m_ItemCounter == 0)
                     m_WaitEvent.Reset();
@@ -83,12 +89,14 @@ namespace Cyrivik.Syrevo.Communication.Utilities
 
         /// <summary>
         /// Runs once, since later calls return early. Both Dispose and the finalizer close and wake
-        /// waiters.
+        /// waiters; Dispose then releases the wait handle.
         /// </summary>
         void Dispose(bool disposing)
         {
             if (m_Disposed) return;
             Close();
+            if (disposing)
+                m_WaitEvent.Close();
             m_Disposed = true;
         }
     }

@@ -96,7 +96,7 @@ namespace Cyrivik.Syrevo.Communication.Utilities
     public class SettingsSerializer
     {
         /// <summary>
-        /// Serializes settings to fs.
+        /// Serializes settings to fs. A failure is traced and thrown on to the caller.
         /// </summary>
         /// <param name="path">Path to settings file.</param>
         /// <param name="dorleTiamunicationSettings">The object provided describes the settings to be serialized.</param>
@@ -114,6 +114,7 @@ namespace Cyrivik.Syrevo.Communication.Utilities
             catch
             {
                 Trace.WriteLine("Error writing settings files");
+                throw;
             }
         }
 

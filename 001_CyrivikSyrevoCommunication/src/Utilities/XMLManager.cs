@@ -15,8 +15,8 @@ namespace Cyrivik.Syrevo.Communication.Utilities
     {
         #region Private members
         /// <summary>
-        /// A plain Dictionary with no lock; concurrent calls can corrupt the cache, so access must
-        /// stay on one thread or be locked outside.
+        /// Serializers by full type name. The sender and receiver threads share it, so it is
+        /// locked.
         /// </summary>
         readonly Dictionary<string, XmlSerializer> m_Serializers = new Dictionary<string, XmlSerializer>(); 
         #endregion
@@ -26,8 +26,14 @@ namespace Cyrivik.Syrevo.Communication.Utilities
 
         public XmlSerializer GetSerializer(Type type)
         {
-            // Type.ToString gives the full name, which is also the cache key.
-            return GetSerializer(type.ToString());
+            // Type.ToString gives the full name, which is also the cache key. The serializer is
+            // made from the type itself, so telegram types from other assemblies work too.
+            lock (m_Serializers)
+            {
+                if (!m_Serializers.ContainsKey(type.ToString()))
+                    m_Serializers[type.ToString()] = new XmlSerializer(type);
+                return m_Serializers[type.ToString()];
+            }
         }
         /// <summary>
         /// Returns a cached serializer
@@ -35,13 +41,17 @@ namespace Cyrivik.Syrevo.Communication.Utilities
         /// <param name="typeName">the name of the Type to serialize</param>
         private XmlSerializer GetSerializer(string typeName)
         {
-            if (!m_Serializers.ContainsKey(typeName))
+            lock (m_Serializers)
             {
-                // Type.GetType with a bare full name finds only types in the calling assembly or
-                // mscorlib; otherwise it returns null and the XmlSerializer constructor throws.
-                m_Serializers[typeName] = new XmlSerializer(System.Type.GetType(typeName));
+                if (!m_Serializers.ContainsKey(typeName))
+                {
+                    // Type.GetType with a bare full name finds only types in the calling assembly or
+                    // mscorlib, unless GetSerializer(Type) cached the type already; otherwise it
+                    // returns null and the XmlSerializer constructor throws.
+                    m_Serializers[typeName] = new XmlSerializer(System.Type.GetType(typeName));
+                }
+                return m_Serializers[typeName];
             }
-            return m_Serializers[typeName];
         }
         /// <summary>
         /// Returns a byte array based on the telegram object provided.
