@@ -62,15 +62,23 @@ namespace Cyrivik.Tests
             File.Delete(dump);
             m_Calibrator.Release();
             m_Calibrator.Stop();
+            var plugin = new ZalmerioInterfaceClient();
             try
             {
-                Assert.False(new ZalmerioInterfaceClient().Open());
+                Assert.False(plugin.Open());
             }
             finally
             {
                 m_Calibrator.Start();
             }
             Assert.Equal("DorleTiaClient plugin:[Dorletia Open] Open() - Fail", File.ReadAllLines(dump).Last());
+            var info = new TCalibInfo();
+            plugin.Logon_1(true, ref info);
+            Assert.False(info.InfoValid);
+            // A dump file that another writer holds goes to the event log instead.
+            using (File.Open(dump, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                plugin.DumpException("held");
+            Assert.DoesNotContain("DorleTiaClient plugin:held", File.ReadAllLines(dump));
         }
     }
 }

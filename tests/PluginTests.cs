@@ -133,6 +133,15 @@ namespace Cyrivik.Tests
             Assert.Equal(new[] { 0.5, 1.01, -0.002 }, new[] { coef.TC1A, coef.TC1B, coef.TC1C });
             Assert.Equal(100, coef.CoefR0, 6);
             Assert.False(m_Plugin.WriteCalibCoef(new TCalCoef { CoefSelect = 3 }));
+            m_Calibrator.Engine.SetMode(RemoteModeType.Local);
+            try
+            {
+                Assert.False(m_Plugin.WriteCalibCoef(new TCalCoef { CoefSelect = 1 }));
+            }
+            finally
+            {
+                m_Calibrator.Engine.SetMode(RemoteModeType.Remote);
+            }
         }
 
         [Fact]

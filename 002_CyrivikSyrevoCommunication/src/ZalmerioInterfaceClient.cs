@@ -41,11 +41,11 @@ namespace Cyrivik.Syrevo.Communication
 					sw.WriteLine("DorleTiaClient plugin:" + Ermsg);
 					sw.Close();
 				}
-			}catch(IOException DumpException)
+			}catch(Exception DumpException)
 			{
 				EventLog eventLog = new EventLog();
-				eventLog.Source = dumpFile;
-				eventLog.WriteEntry(DumpException.InnerException.Message);
+				eventLog.Source = "DorleTiaClient plugin";
+				eventLog.WriteEntry(DumpException.Message);
 			}
 		}
 		/// <summary>
@@ -211,6 +211,9 @@ namespace Cyrivik.Syrevo.Communication
 					DumpException("[Dorletia Logon_1] get JCDAO.CalibratorDeviceInfo. Exception raised: "+ex.ToString()+"\r\n"+ex.StackTrace+"\r\n"+(ex.InnerException != null ? ex.InnerException.Message : ""));
 					return ;
 				}
+				// A connection that has been closed, after a reply timed out, gives no device info.
+				if (CalDev == null)
+					return ;
 				DumpException("[DorleTia Logon_1] Call JCEngine.ICalibratorManager.");
 				ICalibratorManager CMan;
 				try{
@@ -482,8 +485,8 @@ namespace Cyrivik.Syrevo.Communication
 			DumpException( System.DateTime.Now + " [WriteCalibCoef] Values TC1A=" + Coef.TC1A.ToString() +" TC1B=" + Coef.TC1B.ToString() + " TC1C=" + Coef.TC1C.ToString());
 			try{
 				// CoefSelect picks the set to write: 0 IREF (R0, A, B, C), 1 TC1, 2 TC2. Each port
-				// is read, patched and written back whole. An exception is logged and still
-				// reported as true.
+				// is read, patched and written back whole. An exception is logged and reported as
+				// false.
 				switch (Coef.CoefSelect) 
 				{
 					case 0:
@@ -515,6 +518,7 @@ namespace Cyrivik.Syrevo.Communication
 			}catch (Exception ex)
 			{
 				DumpException("[WriteCalibCoef] Exception raised: "+ex.ToString()+"\r\n"+ex.StackTrace+"\r\n"+(ex.InnerException != null ? ex.InnerException.Message : ""));
+				return false;
 			}
 			return true;
 		}
@@ -955,9 +959,11 @@ namespace Cyrivik.Syrevo.Communication
 				W_orders = (Cyrivik.Syrevo.Communication.JCDAO.WorkOrderInfo[]) m_DorleTiaClient.CalibrationTest.Workorders;
 				XmlSerializer serializer = new XmlSerializer(typeof(Cyrivik.Syrevo.Communication.JCDAO.WorkOrderInfo[]));
 				// An existing file at XmlPath is overwritten with the full work-order array.
-				TextWriter textWriter = new StreamWriter(XmlPath);
-				serializer.Serialize(textWriter, W_orders);
-				textWriter.Close();
+				using (TextWriter textWriter = new StreamWriter(XmlPath))
+				{
+					serializer.Serialize(textWriter, W_orders);
+					textWriter.Close();
+				}
 				return true;
 			}catch(Exception ex)
 			{
@@ -971,12 +977,13 @@ namespace Cyrivik.Syrevo.Communication
 				Cyrivik.Syrevo.Communication.JCDAO.WorkOrderInfo W_Order;
 				XmlSerializer serializer = new XmlSerializer(typeof(Cyrivik.Syrevo.Communication.JCDAO.WorkOrderInfo));
 				// The work order is sent to the device before the file is closed. Any failure,
-				// including a missing file, returns false without logging, and the stream then
-				// stays open.
-				FileStream myFileStream = new FileStream(XmlPath, FileMode.Open);
-				W_Order = (Cyrivik.Syrevo.Communication.JCDAO.WorkOrderInfo) serializer.Deserialize(myFileStream);
-				m_DorleTiaClient.CalibrationTest.WorkorderAdd(W_Order);
-				myFileStream.Close();
+				// including a missing file, returns false without logging, and closes the stream.
+				using (FileStream myFileStream = new FileStream(XmlPath, FileMode.Open))
+				{
+					W_Order = (Cyrivik.Syrevo.Communication.JCDAO.WorkOrderInfo) serializer.Deserialize(myFileStream);
+					m_DorleTiaClient.CalibrationTest.WorkorderAdd(W_Order);
+					myFileStream.Close();
+				}
 				return true;
 			}catch(Exception)
 			{
@@ -2391,10 +2398,15 @@ namespace Cyrivik.Syrevo.Communication
 							RegistryKey rk5 = rk4.OpenSubKey(s2);
 							RegistryKey rk6 = rk5.OpenSubKey("Device Parameters");
 							comports.Add((string) rk6.GetValue("PortName"));
+							rk6.Close();
+							rk5.Close();
 						}
+						rk4.Close();
 					}
 				}
+				rk3.Close();
 			}
+			rk2.Close();
 			return comports;
 		}
 		public bool emerg_BuildUsbDeviceList_400() 
