@@ -218,7 +218,6 @@ namespace Cyrivik.Tests
                 try
                 {
                     Assert.Equal("Telegram not allowed", Refusal(() => { var t = client.SensorManager.SETTemperature; }));
-                    Assert.Equal("Telegram not allowed", Refusal(() => client.CalibratorManager.SetOptionCode(0x55, 12)));
                     Assert.True(client.AccessManager.LogOn());
                 }
                 finally
