@@ -3,6 +3,7 @@ using System.Net;
 using System.Threading;
 using CalibratorStandIn;
 using Cyrivik.Syrevo.Communication;
+using Cyrivik.Syrevo.Communication.JCDAO;
 using Cyrivik.Syrevo.Communication.JCEngine;
 using Cyrivik.Syrevo.Communication.Utilities;
 using Xunit;
@@ -29,6 +30,23 @@ namespace Cyrivik.Tests
             Engine = new CalibratorEngine();
             // COM9 is not on this machine: the stand-in serves TCP all the same.
             m_Server = Engine.Serve(DorleTiamunicationSettings.DefaultPort, "COM9");
+        }
+
+        /// <summary>
+        /// Runs a use with the calibrator out of remote mode, as when it is operated on its own
+        /// panel, and puts it back in remote mode afterwards.
+        /// </summary>
+        public void OutsideRemoteMode(Action use)
+        {
+            Engine.SetMode(RemoteModeType.Local);
+            try
+            {
+                use();
+            }
+            finally
+            {
+                Engine.SetMode(RemoteModeType.Remote);
+            }
         }
 
         public void Stop()

@@ -214,16 +214,11 @@ namespace Cyrivik.Tests
             With(client =>
             {
                 client.SensorManager.SETTemperature = Temperature.FromCelsius(45);
-                Engine.SetMode(RemoteModeType.Local);
-                try
+                m_Calibrator.OutsideRemoteMode(() =>
                 {
                     Assert.Equal("Telegram not allowed", Refusal(() => { var t = client.SensorManager.SETTemperature; }));
                     Assert.True(client.AccessManager.LogOn());
-                }
-                finally
-                {
-                    Engine.SetMode(RemoteModeType.Remote);
-                }
+                });
                 Assert.Equal(45, client.SensorManager.SETTemperature.Celsius, 6);
             });
         }

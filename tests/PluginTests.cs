@@ -103,17 +103,12 @@ namespace Cyrivik.Tests
         [Fact]
         public void ReadingsAreRefusedOutsideRemoteMode()
         {
-            m_Calibrator.Engine.SetMode(RemoteModeType.Local);
-            try
+            m_Calibrator.OutsideRemoteMode(() =>
             {
                 Assert.Equal(-99999, m_Plugin.ReadInput_3().SetValue);
                 Assert.Equal(-99999, m_Plugin.ReadXRefValues_300().SFT_Temp);
                 Assert.Equal(-99999, m_Plugin.GetSetTemperature());
-            }
-            finally
-            {
-                m_Calibrator.Engine.SetMode(RemoteModeType.Remote);
-            }
+            });
         }
 
         [Fact]
@@ -133,15 +128,7 @@ namespace Cyrivik.Tests
             Assert.Equal(new[] { 0.5, 1.01, -0.002 }, new[] { coef.TC1A, coef.TC1B, coef.TC1C });
             Assert.Equal(100, coef.CoefR0, 6);
             Assert.False(m_Plugin.WriteCalibCoef(new TCalCoef { CoefSelect = 3 }));
-            m_Calibrator.Engine.SetMode(RemoteModeType.Local);
-            try
-            {
-                Assert.False(m_Plugin.WriteCalibCoef(new TCalCoef { CoefSelect = 1 }));
-            }
-            finally
-            {
-                m_Calibrator.Engine.SetMode(RemoteModeType.Remote);
-            }
+            m_Calibrator.OutsideRemoteMode(() => Assert.False(m_Plugin.WriteCalibCoef(new TCalCoef { CoefSelect = 1 })));
         }
 
         [Fact]

@@ -28,27 +28,23 @@ namespace Cyrivik.Syrevo.Communication.Utilities
         {
             // Type.ToString gives the full name, which is also the cache key. The serializer is
             // made from the type itself, so telegram types from other assemblies work too.
-            lock (m_Serializers)
-            {
-                if (!m_Serializers.ContainsKey(type.ToString()))
-                    m_Serializers[type.ToString()] = new XmlSerializer(type);
-                return m_Serializers[type.ToString()];
-            }
+            return GetSerializer(type.ToString(), type);
         }
         /// <summary>
         /// Returns a cached serializer
         /// </summary>
         /// <param name="typeName">the name of the Type to serialize</param>
-        private XmlSerializer GetSerializer(string typeName)
+        /// <param name="type">the Type itself, when the caller has it</param>
+        private XmlSerializer GetSerializer(string typeName, Type type = null)
         {
             lock (m_Serializers)
             {
                 if (!m_Serializers.ContainsKey(typeName))
                 {
-                    // Type.GetType with a bare full name finds only types in the calling assembly or
-                    // mscorlib, unless GetSerializer(Type) cached the type already; otherwise it
-                    // returns null and the XmlSerializer constructor throws.
-                    m_Serializers[typeName] = new XmlSerializer(System.Type.GetType(typeName));
+                    // Without the type, Type.GetType with a bare full name finds only types in the
+                    // calling assembly or mscorlib; otherwise it returns null and the XmlSerializer
+                    // constructor throws.
+                    m_Serializers[typeName] = new XmlSerializer(type ?? System.Type.GetType(typeName));
                 }
                 return m_Serializers[typeName];
             }
