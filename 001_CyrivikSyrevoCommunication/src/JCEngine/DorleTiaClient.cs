@@ -260,12 +260,14 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
         {
             // One handler per type; a later registration replaces the earlier one. Unregistering
             // removes by type regardless of eh.
-            m_EventHandlers[type] = eh;
+            lock (m_EventHandlers)
+                m_EventHandlers[type] = eh;
         }
 
         internal void UnregisterEventHandler(Type type, TelegramEventHandler eh)
         {
-            m_EventHandlers.Remove(type);
+            lock (m_EventHandlers)
+                m_EventHandlers.Remove(type);
         }
 
         /// <summary>
@@ -275,10 +277,11 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
         private bool HandleEvent(Telegram telegram)
         {
             Type type = telegram.GetType();
-            if (m_EventHandlers.ContainsKey(type) == false)
-                return false;
+            TelegramEventHandler eh;
+            lock (m_EventHandlers)
+                if (m_EventHandlers.TryGetValue(type, out eh) == false)
+                    return false;
 
-            TelegramEventHandler eh = m_EventHandlers[type];
             eh(telegram);
 
             SubmitEventResponseTelegram(telegram);
