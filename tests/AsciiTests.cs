@@ -25,6 +25,14 @@ namespace Cyrivik.Tests
             m_Calibrator = calibrator;
         }
 
+        private static TcpClient Terminal()
+        {
+            var tcp = new TcpClient();
+            tcp.Connect(IPAddress.Loopback, DorleTiamunicationSettings.DefaultPort);
+            tcp.GetStream().ReadTimeout = 10000;
+            return tcp;
+        }
+
         private static string Send(NetworkStream stream, StreamReader reader, string line)
         {
             var bytes = Encoding.ASCII.GetBytes(line + "\n");
@@ -36,11 +44,9 @@ namespace Cyrivik.Tests
         public void TerminalSetsAndQueriesInTextThenReturnsToXml()
         {
             m_Calibrator.Release();
-            using (var tcp = new TcpClient())
+            using (var tcp = Terminal())
             {
-                tcp.Connect(IPAddress.Loopback, DorleTiamunicationSettings.DefaultPort);
                 var stream = tcp.GetStream();
-                stream.ReadTimeout = 10000;
                 var reader = new StreamReader(stream, Encoding.ASCII);
                 Assert.Equal("<ASCII protocol activated>", Send(stream, reader, "ascii+"));
                 Assert.StartsWith("<CallResponse", Send(stream, reader, "logon"));
@@ -76,19 +82,15 @@ namespace Cyrivik.Tests
         public void TerminalLeavingInTextModeLeavesTheNextClientInXml()
         {
             m_Calibrator.Release();
-            using (var tcp = new TcpClient())
+            using (var tcp = Terminal())
             {
-                tcp.Connect(IPAddress.Loopback, DorleTiamunicationSettings.DefaultPort);
                 var stream = tcp.GetStream();
-                stream.ReadTimeout = 10000;
                 Assert.Equal("<ASCII protocol activated>", Send(stream, new StreamReader(stream, Encoding.ASCII), "ascii+"));
             }
             CalibratorFixture.Closed();
-            using (var tcp = new TcpClient())
+            using (var tcp = Terminal())
             {
                 // A terminal that resets the connection rather than closing it.
-                tcp.Connect(IPAddress.Loopback, DorleTiamunicationSettings.DefaultPort);
-                tcp.GetStream().ReadTimeout = 10000;
                 Assert.Equal("<ASCII protocol activated>", Send(tcp.GetStream(), new StreamReader(tcp.GetStream(), Encoding.ASCII), "ascii+"));
                 tcp.LingerState = new LingerOption(true, 0);
             }
