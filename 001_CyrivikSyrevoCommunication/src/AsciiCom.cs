@@ -284,7 +284,7 @@ namespace Cyrivik.Syrevo.Communication
                 // Every telegram built here is stamped the same way: get or set, protocol version
                 // 1, COM channel. Replies are matched to requests by the sequence number.
                 t.TelegramType = isQuery ? TelegramCommandType.GetRequest : TelegramCommandType.SetRequest;
-                t.ProtocolVersion = 1;
+                t.ProtocolVersion = Telegram.CURRENT_PROTOCOL_VERSION;
                 // The counter is pre-incremented, so the first telegram from a new AsciiCom
                 // carries 1. The counter is per instance and is not synchronized, so concurrent
                 // callers could receive the same number.

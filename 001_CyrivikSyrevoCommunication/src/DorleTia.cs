@@ -125,7 +125,7 @@ namespace Cyrivik.Syrevo.Communication
             // the reply will carry.
             if (telegram == null)
                 return -1;
-            telegram.ProtocolVersion = 1;
+            telegram.ProtocolVersion = Telegram.CURRENT_PROTOCOL_VERSION;
 
             // In ASCII mode an Event is not sent but looped back locally as an EventResponse, and
             // 1 is returned instead of a sequence number.
@@ -379,18 +379,18 @@ namespace Cyrivik.Syrevo.Communication
                             // "ascii+" switches to text mode once and acknowledges; "ascii-"
                             // returns to XML mode. "*IDN?" also turns text mode on and is answered
                             // as the CalibratorDevice? query.
-                            if ("ascii+".Equals(line) && m_asciiCom == null)
+                            if (AsciiCom.AsciiComActivate.Equals(line) && m_asciiCom == null)
                             {
                                 m_asciiCom = new AsciiCom();
                                 Send(Encoding.ASCII.GetBytes("<ASCII protocol activated>" + Environment.NewLine), null);
                                 continue;
                             }
-                            if ("ascii-".Equals(line))
+                            if (AsciiCom.AsciiComDeactivate.Equals(line))
                             {
                                 m_asciiCom = null;
                                 continue;
                             }
-                            if ("*IDN?".Equals(line))
+                            if (AsciiCom.AsciiComActivateAndReturnId.Equals(line))
                             {
                                 if (m_asciiCom == null)
                                 {

@@ -73,7 +73,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
                         IPSettings = new TCPIPSettingsType()
                         {
                             IP = address.ToString(),
-                            Port = 17001,
+                            Port = DorleTiamunicationSettings.DefaultPort,
                             TCPIPType = TCPIPSettingsType.TCPIPEndType.Client
                         }
                     };
@@ -98,7 +98,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
                     TransportType = DorleTiamunicationSettings.TransportLayerType.COM,
                     COMSettings = new COMSettingsType()
                     {
-                        BaudSetting = 115200,
+                        BaudSetting = DorleTiamunicationSettings.DefaultBaudRate,
                         PortNameSetting = string.Format( "COM{0}",comPort)
                     }
                 };

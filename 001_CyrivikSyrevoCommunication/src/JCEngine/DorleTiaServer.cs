@@ -124,9 +124,9 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
       comSettings.IPSettings = new TCPIPSettingsType();
       comSettings.IPSettings.IP = "LocalHost";
       comSettings.IPSettings.TCPIPType = TCPIPSettingsType.TCPIPEndType.Server;
-      comSettings.IPSettings.Port = 17001;
+      comSettings.IPSettings.Port = DorleTiamunicationSettings.DefaultPort;
       comSettings.COMSettings = new COMSettingsType();
-      comSettings.COMSettings.BaudSetting = 115200;
+      comSettings.COMSettings.BaudSetting = DorleTiamunicationSettings.DefaultBaudRate;
       comSettings.COMSettings.PortNameSetting = "COM9";
       return comSettings;
     }
@@ -365,7 +365,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
     {
       if(telegram == null)
         return;
-      telegram.ProtocolVersion = 1;
+      telegram.ProtocolVersion = Telegram.CURRENT_PROTOCOL_VERSION;
 
       // A telegram whose channel is neither COM nor TCPIP is not sent.
       switch (telegram.ComChannnel)
@@ -383,9 +383,9 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
     {
       // A telegram with a null Data passes this check. Versions 1 and higher are accepted,
       // matching the version 1 stamped on every outgoing telegram.
-      if(e.Data != null && e.Data.ProtocolVersion < 1)
+      if(e.Data != null && e.Data.ProtocolVersion < Telegram.CURRENT_PROTOCOL_VERSION)
       {
-        HandleEngineException(e, new IllegalTelegramException(string.Format("Telegram has incorrect protocol version {0}, requires version {1}", e.Data.ProtocolVersion, 1)));
+        HandleEngineException(e, new IllegalTelegramException(string.Format("Telegram has incorrect protocol version {0}, requires version {1}", e.Data.ProtocolVersion, Telegram.CURRENT_PROTOCOL_VERSION)));
         return false;
       }
       return true;
