@@ -289,7 +289,7 @@ namespace Cyrivik.Syrevo.Communication
                 // carries 1. The counter is per instance and is not synchronized, so concurrent
                 // callers could receive the same number.
                 t.ReplySequenceNumber = ++sequenceCounter;
-                t.ComChannnel = DorleTiamunicationSettings.TransportLayerType.COM;
+                t.ComChannel = DorleTiamunicationSettings.TransportLayerType.COM;
             }
             return t;
         }

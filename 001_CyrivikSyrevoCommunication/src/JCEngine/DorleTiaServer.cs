@@ -336,7 +336,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
     private void DecorateTelegram(Telegram t, TelegramCommandType type, TelegramEventArg e)
     {
       t.TelegramType = type;
-      t.ComChannnel = e.COMChannel;
+      t.ComChannel = e.COMChannel;
       // The reply carries the request's sequence number and channel so the client can pair it with
       // its request.
       t.ReplySequenceNumber = e.SequenceNumber;
@@ -352,7 +352,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
       }
       AutoResetEvent evResp = m_EventResponseList[telegram.GetType()];
       telegram.TelegramType = TelegramCommandType.Event;
-      telegram.ComChannnel = m_ComChannel;
+      telegram.ComChannel = m_ComChannel;
       SendTelegram(telegram);
       // This blocks the raising thread for up to 20 seconds until a matching EventResponse
       // arrives, or until Dispose releases it. The AutoResetEvent stays signalled if the response
@@ -368,7 +368,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
       telegram.ProtocolVersion = Telegram.CURRENT_PROTOCOL_VERSION;
 
       // A telegram whose channel is neither COM nor TCPIP is not sent.
-      switch (telegram.ComChannnel)
+      switch (telegram.ComChannel)
       {
         case COM:
           m_DorleTiamunicationCOM.SendTelegram(telegram);
@@ -418,10 +418,10 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
     {
       if (e.TelegramType != null)
       {
-        Object[] atrributes = e.TelegramType.GetCustomAttributes(typeof(TelegramRestrictedAttribute), true);
-        if (atrributes.Length > 0)
+        Object[] attributes = e.TelegramType.GetCustomAttributes(typeof(TelegramRestrictedAttribute), true);
+        if (attributes.Length > 0)
         {
-          var attribute = atrributes[0] as TelegramRestrictedAttribute;
+          var attribute = attributes[0] as TelegramRestrictedAttribute;
           // Only the first TelegramRestrictedAttribute is considered, and it blocks the telegram
           // only on the PTC models listed in the constructor.
           if (attribute != null && attribute.PTCRestricted && m_IsPTC)

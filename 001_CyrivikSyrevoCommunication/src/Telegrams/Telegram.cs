@@ -37,7 +37,7 @@ namespace Cyrivik.Syrevo.Communication.Telegrams
         /// and is never sent.
         /// </summary>
         [XmlIgnore]
-        public DorleTiamunicationSettings.TransportLayerType ComChannnel;
+        public DorleTiamunicationSettings.TransportLayerType ComChannel;
 
         /// <summary>
         /// Returns all the inherited types of the Telegram object using reflection

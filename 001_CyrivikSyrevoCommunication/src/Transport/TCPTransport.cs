@@ -53,7 +53,7 @@ namespace Cyrivik.Syrevo.Communication.Transport
         /// <summary>
         /// Event that indicated when the connection has been established.
         /// </summary>
-        private AutoResetEvent      mConnectionEstablished = new AutoResetEvent(false);
+        private AutoResetEvent      m_ConnectionEstablished = new AutoResetEvent(false);
 
         #endregion
         #region Constructor
@@ -71,7 +71,7 @@ namespace Cyrivik.Syrevo.Communication.Transport
         }
         #endregion
         #region Public properties
-        public ConnectionType _Connection
+        public ConnectionType Connection
         {
             get { return m_Connection; }
             set { m_Connection = value; }
@@ -89,7 +89,7 @@ namespace Cyrivik.Syrevo.Communication.Transport
             bool bResult = false;
             // Resetting first drops a signal left over from an earlier Open or Close, so
             // WaitForConnection blocks until this attempt connects.
-            mConnectionEstablished.Reset();
+            m_ConnectionEstablished.Reset();
             // Any other ConnectionType value falls through and Open returns false without touching
             // the socket.
             switch (m_Connection)
@@ -192,7 +192,7 @@ namespace Cyrivik.Syrevo.Communication.Transport
                     m_Socket = s;
                     m_NetworkStream = new NetworkStream(m_Socket);
                     m_Connected = true;
-                    mConnectionEstablished.Set();
+                    m_ConnectionEstablished.Set();
                 }
             }
             catch (Exception e)
@@ -219,7 +219,7 @@ namespace Cyrivik.Syrevo.Communication.Transport
                 m_Connected = true;
                 // Set is skipped when the connect fails, so a failed client Open leaves waiters
                 // blocked until Close.
-                mConnectionEstablished.Set();
+                m_ConnectionEstablished.Set();
             }
             catch (Exception e)
             {
@@ -239,7 +239,7 @@ namespace Cyrivik.Syrevo.Communication.Transport
             {
                 // WaitOne with no timeout can block forever; Close sets the event to release any
                 // waiter, so a true result does not prove the link is up.
-                return mConnectionEstablished.WaitOne();
+                return m_ConnectionEstablished.WaitOne();
             }
             catch
             {
@@ -261,7 +261,7 @@ namespace Cyrivik.Syrevo.Communication.Transport
                     // The flag is cleared and the event is set before teardown, so a thread in
                     // WaitForConnection wakes even if a later step throws.
                     m_Connected = false;
-                    mConnectionEstablished.Set();
+                    m_ConnectionEstablished.Set();
                     try
                     {
                         if (m_Socket != null)

@@ -12,7 +12,7 @@ namespace Cyrivik.Syrevo.Communication.Utilities
     [Serializable]
     public class DorleTiamunicationSettings
     {
-        #region Pubic constants
+        #region Public constants
         public const int DefaultPort = 17001;
         public const int DefaultBaudRate = 115200;
         #endregion
