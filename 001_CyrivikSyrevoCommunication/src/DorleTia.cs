@@ -101,7 +101,7 @@ namespace Cyrivik.Syrevo.Communication
 
                 // The worker threads are started only after the transport opened; if either cannot
                 // be queued, Close tears everything down.
-                if (retries>=0 && ThreadPool.QueueUserWorkItem((WaitCallback)PackageReceiver) && ThreadPool.QueueUserWorkItem((WaitCallback)PackageSender))
+                if (retries>=0 && ThreadPool.QueueUserWorkItem(PackageReceiver) && ThreadPool.QueueUserWorkItem(PackageSender))
                 {
                     // Ugly workaround to get rid of a strange bug, for some reason the ReceiveTelegram thread
                     // doesn't trigger the first time after Open has been called. So this to make sure that it is the
@@ -216,7 +216,6 @@ namespace Cyrivik.Syrevo.Communication
 
         private string GetAssemblyPath()
         {
-            var assembly = Assembly.GetExecutingAssembly();
             // CodeBase is a URI, so the directory comes back as "file:\C:\..." on the desktop and
             // as "file:/dir" under Mono, and the prefix is stripped; on WinCE the path is used as is.
             var path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);

@@ -29,8 +29,7 @@ namespace Cyrivik.Syrevo.Communication.JCDAO
         {
             get
             {
-                var t = new Temperature { Kelvin = double.NaN };
-                return t;
+                return new Temperature { Kelvin = double.NaN };
             }
         }
 
@@ -65,8 +64,7 @@ namespace Cyrivik.Syrevo.Communication.JCDAO
             {
                 throw new ArgumentException();
             }
-            var t = new Temperature { Kelvin = value };
-            return t;
+            return new Temperature { Kelvin = value };
         }
 
         public static Temperature FromCelsius(double value)
@@ -75,8 +73,7 @@ namespace Cyrivik.Syrevo.Communication.JCDAO
             {
                 throw new ArgumentException();
             }
-            var t = new Temperature { Celsius = value };
-            return t;
+            return new Temperature { Celsius = value };
         }
 
         public static Temperature FromFahrenheit(double value)
@@ -85,8 +82,7 @@ namespace Cyrivik.Syrevo.Communication.JCDAO
             {
                 throw new ArgumentException();
             }
-            var t = new Temperature { Fahrenheit = value };
-            return t;
+            return new Temperature { Fahrenheit = value };
         }
 
         /// <summary>

@@ -185,9 +185,8 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
             }
             catch (SendFailedException e)
             {
-                T test = new T();
-                CalibratorErrorInfo error = new CalibratorErrorInfo();
-                error = new CalibratorErrorInfo
+                T errorReply = new T();
+                CalibratorErrorInfo error = new CalibratorErrorInfo
                 {
                     CaughtException = new CalibratorException
                     {
@@ -196,9 +195,9 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
                         StackTrace = e.StackTrace
                     }
                 };
-                test.Error = error;
-                test.TelegramType = telegram.TelegramType;
-                reply = test;
+                errorReply.Error = error;
+                errorReply.TelegramType = telegram.TelegramType;
+                reply = errorReply;
             }
 
             return reply;

@@ -7,7 +7,6 @@ using Cyrivik.Syrevo.Communication.JCDAO;
 using Cyrivik.Syrevo.Communication.Telegrams;
 using Cyrivik.Syrevo.Communication.Telegrams.JCAPI.AccessManager;
 using Cyrivik.Syrevo.Communication.Utilities;
-using DorleTiamunicationSettings = Cyrivik.Syrevo.Communication.Utilities.DorleTiamunicationSettings;
 using static Cyrivik.Syrevo.Communication.JCDAO.ModelType;
 using static Cyrivik.Syrevo.Communication.Utilities.DorleTiamunicationSettings.TransportLayerType;
 
@@ -95,8 +94,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
 
     private DorleTia CreateTransportLayer(DorleTiamunicationSettings settings, DorleTiamunicationSettings.TransportLayerType type)
     {
-      DorleTiamunicationSettings comSettings = null;
-      DorleTia dorleTia = null;
+      DorleTiamunicationSettings comSettings;
 
       // Without supplied settings the defaults are used, but with the transport type forced to the
       // requested one. Supplied settings are used as given, including their own TransportType.
@@ -110,7 +108,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
         comSettings = settings;
       }
 
-      dorleTia = new DorleTia();
+      var dorleTia = new DorleTia();
       dorleTia.SetupTransportLayer(comSettings);
       // The transport is opened immediately, so construction fails if the port cannot be opened.
       dorleTia.Open();
@@ -190,8 +188,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
         if (!m_DelegateContainerList.ContainsKey(telegramType))
         {
           var valueProperty = telegramType.GetProperty("Value");
-          var container = new DelegateInfoContainer() {ValueProperty = valueProperty, CallInfo = method};
-          dic = container;
+          dic = new DelegateInfoContainer() {ValueProperty = valueProperty, CallInfo = method};
           m_DelegateContainerList[telegramType] = dic;
         }
         else
@@ -260,8 +257,7 @@ namespace Cyrivik.Syrevo.Communication.JCEngine
         {
           var valueProperty = telegramType.GetProperty("Value");
           var telProp = telegramType.GetProperty("TelegramType");
-          var container = new DelegateInfoContainer() { ValueProperty = valueProperty, TypeProperty = telProp, GetSetInfo = property};
-          dic = container;
+          dic = new DelegateInfoContainer() { ValueProperty = valueProperty, TypeProperty = telProp, GetSetInfo = property};
           m_DelegateContainerList[telegramType] = dic;
         }
         else
