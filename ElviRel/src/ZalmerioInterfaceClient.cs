@@ -217,7 +217,7 @@ namespace Cyrivik.Syrevo.Communication
 				DumpException("[DorleTia Logon_1] Call JCEngine.ICalibratorManager.");
 				ICalibratorManager CMan;
 				try{
-					CMan = (ICalibratorManager) m_DorleTiaClient.CalibratorManager;
+					CMan = m_DorleTiaClient.CalibratorManager;
 				}catch (Exception ex)
 				{
 					DumpException("[Dorletia Logon_1] get JCEngine.ICalibratorManager. Exception raised: "+ex.ToString()+"\r\n"+ex.StackTrace+"\r\n"+(ex.InnerException != null ? ex.InnerException.Message : ""));
@@ -281,7 +281,7 @@ namespace Cyrivik.Syrevo.Communication
 		public bool GetCalibrationDates_10(ref TAllCaldates CalDates)
 		{
 			DateTime dCalibrationDat;
-			ICalibratorManager CMan = (ICalibratorManager) m_DorleTiaClient.CalibratorManager;
+			ICalibratorManager CMan = m_DorleTiaClient.CalibratorManager;
 			try{
 				dCalibrationDat = CMan.CalibrationDate.Date;
 				CalDates.Caldate.year = dCalibrationDat.Year;
@@ -366,11 +366,11 @@ namespace Cyrivik.Syrevo.Communication
 			TXREFReadings XINFO;
 			LogicalSensorsInfo Log;
 			try{
-				Log = (LogicalSensorsInfo) m_DorleTiaClient.SensorManager.LiveSensors;
+				Log = m_DorleTiaClient.SensorManager.LiveSensors;
 				Temperature TempU;
-				TempU = (Temperature) Log.TRUEData.Input.TemperatureValue;
+				TempU = Log.TRUEData.Input.TemperatureValue;
 				XINFO.SFT_Temp = TempU.Celsius;
-				XINFO.SFT_Ohm = (double) Log.TRUEData.Input.InputValue;
+				XINFO.SFT_Ohm = Log.TRUEData.Input.InputValue;
 				// The XDIFF value is read in kelvin here but in Celsius in ReadInput_3.
 				XINFO.XDiffValue = Log.XDIFFData.Input.TemperatureValue.Kelvin;
 				// NaN readings and any failure are reported as -99999, the sentinel hosts check
@@ -402,17 +402,17 @@ namespace Cyrivik.Syrevo.Communication
 			Temperature TempU;
 			Temperature SetT;
 			try{
-				Log = (LogicalSensorsInfo) m_DorleTiaClient.SensorManager.LiveSensors;
-				TempU = (Temperature) Log.SENSORData.Input.TemperatureValue;
+				Log = m_DorleTiaClient.SensorManager.LiveSensors;
+				TempU = Log.SENSORData.Input.TemperatureValue;
 				Read.SutValue = TempU.Celsius;
-				Read.SutInpuValue = (double) Log.SENSORData.Input.InputValue;
-				TempU = (Temperature) Log.TRUEData.Input.TemperatureValue;
+				Read.SutInpuValue = Log.SENSORData.Input.InputValue;
+				TempU = Log.TRUEData.Input.TemperatureValue;
 				Read.XRefValue = TempU.Celsius;
-				TempU = (Temperature) Log.READData.Input.TemperatureValue;
+				TempU = Log.READData.Input.TemperatureValue;
 				Read.IRefValue = TempU.Celsius;
 				Read.XDiffValue = Log.XDIFFData.Input.TemperatureValue.Celsius;
 				Read.SwState = Log.SwitchData.IsClosed;
-				SetT = ((ISensorManager) m_DorleTiaClient.SensorManager).SETTemperature;
+				SetT = m_DorleTiaClient.SensorManager.SETTemperature;
 				Read.SetValue = SetT.Celsius;
 			}catch(System.Exception)
 			{
@@ -611,69 +611,69 @@ namespace Cyrivik.Syrevo.Communication
 			switch (Parms.PIDSelect) 
 			{
 				case 0:
-					PidP.Primary.AL = (JCDouble)Parms.AL;
-					PidP.Primary.TI = (JCDouble)Parms.TI;
-					PidP.Primary.TD = (JCDouble)Parms.TD;
-					PidP.Primary.K = (JCDouble)Parms.K;
-					PidP.Primary.RS = (JCDouble)Parms.RS;
-					PidP.Primary.PA = (JCDouble)Parms.PA;
-					PidP.Primary.PB = (JCDouble)Parms.PB;
-					PidP.Primary.PC = (JCDouble)Parms.PC;
+					PidP.Primary.AL = Parms.AL;
+					PidP.Primary.TI = Parms.TI;
+					PidP.Primary.TD = Parms.TD;
+					PidP.Primary.K = Parms.K;
+					PidP.Primary.RS = Parms.RS;
+					PidP.Primary.PA = Parms.PA;
+					PidP.Primary.PB = Parms.PB;
+					PidP.Primary.PC = Parms.PC;
 					m_DorleTiaClient.CalibratorManager.PIDLoopParameters = PidP;
 					break;
 				case 1:
-					PidP.Slave1.AL = (JCDouble)Parms.AL;
-					PidP.Slave1.TI = (JCDouble)Parms.TI;
-					PidP.Slave1.TD = (JCDouble)Parms.TD;
-					PidP.Slave1.K = (JCDouble)Parms.K;
-					PidP.Slave1.RS = (JCDouble)Parms.RS;
-					PidP.Slave1.PA = (JCDouble)Parms.PA;
-					PidP.Slave1.PB = (JCDouble)Parms.PB;
-					PidP.Slave1.PC = (JCDouble)Parms.PC;
+					PidP.Slave1.AL = Parms.AL;
+					PidP.Slave1.TI = Parms.TI;
+					PidP.Slave1.TD = Parms.TD;
+					PidP.Slave1.K = Parms.K;
+					PidP.Slave1.RS = Parms.RS;
+					PidP.Slave1.PA = Parms.PA;
+					PidP.Slave1.PB = Parms.PB;
+					PidP.Slave1.PC = Parms.PC;
 					m_DorleTiaClient.CalibratorManager.PIDLoopParameters = PidP;
 					break;
 				case 2:
-					PidP.Slave2.AL = (JCDouble)Parms.AL;
-					PidP.Slave2.TI = (JCDouble)Parms.TI;
-					PidP.Slave2.TD = (JCDouble)Parms.TD;
-					PidP.Slave2.K = (JCDouble)Parms.K;
-					PidP.Slave2.RS = (JCDouble)Parms.RS;
-					PidP.Slave2.PA = (JCDouble)Parms.PA;
-					PidP.Slave2.PB = (JCDouble)Parms.PB;
-					PidP.Slave2.PC = (JCDouble)Parms.PC;
+					PidP.Slave2.AL = Parms.AL;
+					PidP.Slave2.TI = Parms.TI;
+					PidP.Slave2.TD = Parms.TD;
+					PidP.Slave2.K = Parms.K;
+					PidP.Slave2.RS = Parms.RS;
+					PidP.Slave2.PA = Parms.PA;
+					PidP.Slave2.PB = Parms.PB;
+					PidP.Slave2.PC = Parms.PC;
 					m_DorleTiaClient.CalibratorManager.PIDLoopParameters = PidP;
 					break;
 				case 3:
-					PidP.FPSC.AL = (JCDouble)Parms.AL;
-					PidP.FPSC.TI = (JCDouble)Parms.TI;
-					PidP.FPSC.TD = (JCDouble)Parms.TD;
-					PidP.FPSC.K = (JCDouble)Parms.K;
-					PidP.FPSC.RS = (JCDouble)Parms.RS;
-					PidP.FPSC.PA = (JCDouble)Parms.PA;
-					PidP.FPSC.PB = (JCDouble)Parms.PB;
-					PidP.FPSC.PC = (JCDouble)Parms.PC;
+					PidP.FPSC.AL = Parms.AL;
+					PidP.FPSC.TI = Parms.TI;
+					PidP.FPSC.TD = Parms.TD;
+					PidP.FPSC.K = Parms.K;
+					PidP.FPSC.RS = Parms.RS;
+					PidP.FPSC.PA = Parms.PA;
+					PidP.FPSC.PB = Parms.PB;
+					PidP.FPSC.PC = Parms.PC;
 					m_DorleTiaClient.CalibratorManager.PIDLoopParameters = PidP;
 					break;
 				case 4:
-					PidP.SFT.AL = (JCDouble)Parms.AL;
-					PidP.SFT.TI = (JCDouble)Parms.TI;
-					PidP.SFT.TD = (JCDouble)Parms.TD;
-					PidP.SFT.K = (JCDouble)Parms.K;
-					PidP.SFT.RS = (JCDouble)Parms.RS;
-					PidP.SFT.PA = (JCDouble)Parms.PA;
-					PidP.SFT.PB = (JCDouble)Parms.PB;
-					PidP.SFT.PC = (JCDouble)Parms.PC;
+					PidP.SFT.AL = Parms.AL;
+					PidP.SFT.TI = Parms.TI;
+					PidP.SFT.TD = Parms.TD;
+					PidP.SFT.K = Parms.K;
+					PidP.SFT.RS = Parms.RS;
+					PidP.SFT.PA = Parms.PA;
+					PidP.SFT.PB = Parms.PB;
+					PidP.SFT.PC = Parms.PC;
 					m_DorleTiaClient.CalibratorManager.PIDLoopParameters = PidP;
 					break;
 				case 5:
-					PidP.SFD.AL = (JCDouble)Parms.AL;
-					PidP.SFD.TI = (JCDouble)Parms.TI;
-					PidP.SFD.TD = (JCDouble)Parms.TD;
-					PidP.SFD.K = (JCDouble)Parms.K;
-					PidP.SFD.RS = (JCDouble)Parms.RS;
-					PidP.SFD.PA = (JCDouble)Parms.PA;
-					PidP.SFD.PB = (JCDouble)Parms.PB;
-					PidP.SFD.PC = (JCDouble)Parms.PC;
+					PidP.SFD.AL = Parms.AL;
+					PidP.SFD.TI = Parms.TI;
+					PidP.SFD.TD = Parms.TD;
+					PidP.SFD.K = Parms.K;
+					PidP.SFD.RS = Parms.RS;
+					PidP.SFD.PA = Parms.PA;
+					PidP.SFD.PB = Parms.PB;
+					PidP.SFD.PC = Parms.PC;
 					m_DorleTiaClient.CalibratorManager.PIDLoopParameters = PidP;
 					break;
 				default:
@@ -683,16 +683,16 @@ namespace Cyrivik.Syrevo.Communication
 		}
 		public string WriteSerialNo_9(string Sn)
 		{
-			((ICalibratorManager) m_DorleTiaClient.CalibratorManager).SerialNumber = Sn;
+			m_DorleTiaClient.CalibratorManager.SerialNumber = Sn;
 			CalibratorDeviceInfo Dinfo;
-			Dinfo = ((ICalibratorManager) m_DorleTiaClient.CalibratorManager).CalibratorDevice;
+			Dinfo = m_DorleTiaClient.CalibratorManager.CalibratorDevice;
 			return Dinfo.Serial;
 		}
 		public bool ReadClockDate_38(ref TCalDate SystemDate)
 		{
 			DateTime TimeTocite;
 			DateTime ltTime;
-			TimeTocite = ((ICalibratorManager) m_DorleTiaClient.CalibratorManager).CalibratorClock;
+			TimeTocite = m_DorleTiaClient.CalibratorManager.CalibratorClock;
 			// The calibrator clock is taken as UTC and shown in local time. WriteClockDate_39
 			// reverses this.
 			ltTime = TimeTocite.ToLocalTime();
@@ -709,12 +709,12 @@ namespace Cyrivik.Syrevo.Communication
 			// An Unspecified DateTime is treated as local by ToUniversalTime, so the host's local
 			// time is stored as UTC.
 			ltTime = ltTime.ToUniversalTime();
-			((ICalibratorManager) m_DorleTiaClient.CalibratorManager).CalibratorClock = ltTime;
+			m_DorleTiaClient.CalibratorManager.CalibratorClock = ltTime;
 			return true;
 		}
 		public bool WriteCalibrationDate_12(TCalDate CalDate)
 		{
-			ICalibratorManager CMan = (ICalibratorManager) m_DorleTiaClient.CalibratorManager;
+			ICalibratorManager CMan = m_DorleTiaClient.CalibratorManager;
 			// Calibration dates are written as given, with no UTC conversion, unlike the clock.
 			// DateType 0 is the main date, 1 RIB and 2 SIB.
 			DateTime DTime = new DateTime(CalDate.year,CalDate.month,CalDate.day,CalDate.Hour,CalDate.Minute,0);
@@ -737,61 +737,61 @@ namespace Cyrivik.Syrevo.Communication
 		public TUnitResolution ReadTempUnitRes_13()
 		{
 			TUnitResolution Units;
-			Units.TempUnit = TempUnitFromXTC(((ICalibratorManager) m_DorleTiaClient.CalibratorManager).TemperatureUnit);
-			Units.SetDecimals = ((ISensorManager) m_DorleTiaClient.SensorManager).NumberOfSetDecimals;
-			Units.ReadDecimals = ((ISensorManager) m_DorleTiaClient.SensorManager).NumberOfReadDecimals;
-			Units.TrueDecimals = ((ISensorManager) m_DorleTiaClient.SensorManager).NumberOfTrueDecimals;
-			Units.DutDecimals = ((ISensorManager) m_DorleTiaClient.SensorManager).NumberOfSensorDecimals;
+			Units.TempUnit = TempUnitFromXTC(m_DorleTiaClient.CalibratorManager.TemperatureUnit);
+			Units.SetDecimals = m_DorleTiaClient.SensorManager.NumberOfSetDecimals;
+			Units.ReadDecimals = m_DorleTiaClient.SensorManager.NumberOfReadDecimals;
+			Units.TrueDecimals = m_DorleTiaClient.SensorManager.NumberOfTrueDecimals;
+			Units.DutDecimals = m_DorleTiaClient.SensorManager.NumberOfSensorDecimals;
 			return Units;
 		}
 		public bool SetTempUnit_14(int TempUnit)
 		{
 			// The value read here is replaced before use; only the mapped host unit is written.
-			TemperatureUnitType Tunit = ((ICalibratorManager) m_DorleTiaClient.CalibratorManager).TemperatureUnit;
+			TemperatureUnitType Tunit = m_DorleTiaClient.CalibratorManager.TemperatureUnit;
 			Tunit = TempUnitToXTC(TempUnit);
-			((ICalibratorManager) m_DorleTiaClient.CalibratorManager).TemperatureUnit = Tunit;
+			m_DorleTiaClient.CalibratorManager.TemperatureUnit = Tunit;
 			return true;
 		}
 		public bool WriteResolutions_15(TUnitResolution Res)
 		{
-			((ISensorManager) m_DorleTiaClient.SensorManager).NumberOfSetDecimals = Res.SetDecimals;
-			((ISensorManager) m_DorleTiaClient.SensorManager).NumberOfReadDecimals = Res.ReadDecimals;
-			((ISensorManager) m_DorleTiaClient.SensorManager).NumberOfTrueDecimals = Res.TrueDecimals;
-			((ISensorManager) m_DorleTiaClient.SensorManager).NumberOfSensorDecimals = Res.DutDecimals;
+			m_DorleTiaClient.SensorManager.NumberOfSetDecimals = Res.SetDecimals;
+			m_DorleTiaClient.SensorManager.NumberOfReadDecimals = Res.ReadDecimals;
+			m_DorleTiaClient.SensorManager.NumberOfTrueDecimals = Res.TrueDecimals;
+			m_DorleTiaClient.SensorManager.NumberOfSensorDecimals = Res.DutDecimals;
 			return true;
 		}
 		public bool ReadMinMaxTemp_17(ref TMinMaxTemperatures MinMax)
 		{
-			MinMaxTemperatureInfo MinMaxY = ((ISensorManager) m_DorleTiaClient.SensorManager).UserMinMaxSetTemperature;
+			MinMaxTemperatureInfo MinMaxY = m_DorleTiaClient.SensorManager.UserMinMaxSetTemperature;
 			MinMax.User_MinTemp = MinMaxY.MinTemperature.Celsius;
 			MinMax.User_MaxTemp = MinMaxY.MaxTemperature.Celsius;
 			return true;
 		}
 		public bool WriteMinMaxTemp_18(TMinMaxTemperatures MinMax)
 		{
-			MinMaxTemperatureInfo MinMaxY = ((ISensorManager) m_DorleTiaClient.SensorManager).UserMinMaxSetTemperature;
+			MinMaxTemperatureInfo MinMaxY = m_DorleTiaClient.SensorManager.UserMinMaxSetTemperature;
 			MinMaxY.MinTemperature = Temperature.FromCelsius(MinMax.User_MinTemp);
 			MinMaxY.MaxTemperature = Temperature.FromCelsius(MinMax.User_MaxTemp);
-			((ISensorManager) m_DorleTiaClient.SensorManager).UserMinMaxSetTemperature = MinMaxY;
+			m_DorleTiaClient.SensorManager.UserMinMaxSetTemperature = MinMaxY;
 			return true;
 		}
 		public double ReadSlopeRate_19()
 		{
-			TemperatureSpan SlopInfo = ((ICalibratorManager) m_DorleTiaClient.CalibratorManager).SlopeRate;
+			TemperatureSpan SlopInfo = m_DorleTiaClient.CalibratorManager.SlopeRate;
 			return SlopInfo.Celsius;
 		}
 		public bool WriteSlopeRate_20(double NewSlope)
 		{
-			TemperatureSpan SlopInfo = ((ICalibratorManager) m_DorleTiaClient.CalibratorManager).SlopeRate;
+			TemperatureSpan SlopInfo = m_DorleTiaClient.CalibratorManager.SlopeRate;
 			SlopInfo = TemperatureSpan.FromCelsius(NewSlope);
-			((ICalibratorManager) m_DorleTiaClient.CalibratorManager).SlopeRate = SlopInfo;
+			m_DorleTiaClient.CalibratorManager.SlopeRate = SlopInfo;
 			return true;
 		}
 		public bool ReadStabiliy_21(ref TStability StabDef)
 		{
 			bool StabOk = true;
 			StabilitySetupInfo StabInfo;
-			StabInfo = ((ISensorManager) m_DorleTiaClient.SensorManager).StabilitySetup;
+			StabInfo = m_DorleTiaClient.SensorManager.StabilitySetup;
 			StabDef.Dut_Active = StabInfo.SENSORStabilityEnabled;
 			StabDef.DUT_Tol = StabInfo.SENSORStabilityTolerance.Celsius;
 			// Device stability times are in seconds; the struct holds whole minutes. The integer
@@ -806,22 +806,22 @@ namespace Cyrivik.Syrevo.Communication
 		}
 		public bool WriteStability_22(TStability StabDef)
 		{
-			StabilitySetupInfo StabInfo = ((ISensorManager) m_DorleTiaClient.SensorManager).StabilitySetup;
+			StabilitySetupInfo StabInfo = m_DorleTiaClient.SensorManager.StabilitySetup;
 			// Minutes are converted back to seconds, so 3 minutes is sent as 180.
-			StabInfo.SENSORStabilityTime = (JCDouble) (StabDef.DUT_Time*60);
+			StabInfo.SENSORStabilityTime = StabDef.DUT_Time*60;
 			StabInfo.SENSORStabilityTolerance = TemperatureSpan.FromCelsius(StabDef.DUT_Tol);
 			StabInfo.SENSORStabilityEnabled = StabDef.Dut_Active;
-			StabInfo.XREFStabilityTime = (JCDouble) (StabDef.XRef_Time*60);
+			StabInfo.XREFStabilityTime = StabDef.XRef_Time*60;
 			StabInfo.XREFStabilityTolerance = TemperatureSpan.FromCelsius(StabDef.XRef_Tol);
-			StabInfo.IREFStabilityTime = (JCDouble) (StabDef.IRef_Time*60);
+			StabInfo.IREFStabilityTime = StabDef.IRef_Time*60;
 			StabInfo.IREFStabilityTolerance = TemperatureSpan.FromCelsius(StabDef.IRef_Tol);
-			StabInfo.IREFExtendedStabilityTime = (JCDouble) (StabDef.IRef_ExtTime*60);
-			((ISensorManager) m_DorleTiaClient.SensorManager).StabilitySetup = StabInfo;
+			StabInfo.IREFExtendedStabilityTime = StabDef.IRef_ExtTime*60;
+			m_DorleTiaClient.SensorManager.StabilitySetup = StabInfo;
 			return true;
 		}
 		public bool FactoryDefaults(ref TMinMaxTemperatures MinMax)
 		{
-			MinMaxTemperatureInfo MinMaxY = ((ICalibratorManager) m_DorleTiaClient.CalibratorManager).CalibratorDevice.FactoryMinMaxSetTemperature;
+			MinMaxTemperatureInfo MinMaxY = m_DorleTiaClient.CalibratorManager.CalibratorDevice.FactoryMinMaxSetTemperature;
 			MinMax.User_MinTemp = MinMaxY.MinTemperature.Celsius;
 			MinMax.User_MaxTemp = MinMaxY.MaxTemperature.Celsius;
 			return true;
@@ -956,7 +956,7 @@ namespace Cyrivik.Syrevo.Communication
 		{
 			try{
 				Cyrivik.Syrevo.Communication.JCDAO.WorkOrderInfo[] W_orders;
-				W_orders = (Cyrivik.Syrevo.Communication.JCDAO.WorkOrderInfo[]) m_DorleTiaClient.CalibrationTest.Workorders;
+				W_orders = m_DorleTiaClient.CalibrationTest.Workorders;
 				XmlSerializer serializer = new XmlSerializer(typeof(Cyrivik.Syrevo.Communication.JCDAO.WorkOrderInfo[]));
 				// An existing file at XmlPath is overwritten with the full work-order array.
 				using (TextWriter textWriter = new StreamWriter(XmlPath))
@@ -1018,21 +1018,21 @@ namespace Cyrivik.Syrevo.Communication
 					// Units 0 and 1 both mean the voltage input, and 1 is reported back as 0. An
 					// unknown unit returns true with all four values left at 0.
 					ConvData.IUnit = 0;
-					ConvData.InputMinTemp = ((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort.Conversion.LowTemp.Celsius;
-					ConvData.InputMaxTemp = ((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort.Conversion.HighTemp.Celsius;
-					ConvData.InputMinInput = ((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort.Conversion.LowInput.Value;
-					ConvData.InputMaxInput = ((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort.Conversion.HighInput.Value;
+					ConvData.InputMinTemp = m_DorleTiaClient.SensorManager.SibVoltagePort.Conversion.LowTemp.Celsius;
+					ConvData.InputMaxTemp = m_DorleTiaClient.SensorManager.SibVoltagePort.Conversion.HighTemp.Celsius;
+					ConvData.InputMinInput = m_DorleTiaClient.SensorManager.SibVoltagePort.Conversion.LowInput.Value;
+					ConvData.InputMaxInput = m_DorleTiaClient.SensorManager.SibVoltagePort.Conversion.HighInput.Value;
 					ConvData.InputType = "V";
 					break;
 				case 2:
 					ConvData.IUnit = 2;
-					ConvData.InputMinTemp = ((ISensorManager) m_DorleTiaClient.SensorManager).SibCurrentPort.Conversion.LowTemp.Celsius;
-					ConvData.InputMaxTemp = ((ISensorManager) m_DorleTiaClient.SensorManager).SibCurrentPort.Conversion.HighTemp.Celsius;
+					ConvData.InputMinTemp = m_DorleTiaClient.SensorManager.SibCurrentPort.Conversion.LowTemp.Celsius;
+					ConvData.InputMaxTemp = m_DorleTiaClient.SensorManager.SibCurrentPort.Conversion.HighTemp.Celsius;
 					// The device stores current limits in amperes; the host sees milliamperes. A
 					// low input of 0.004 A is reported as 4 mA, and the write divides by 1000
 					// again.
-					ConvData.InputMinInput = ((ISensorManager) m_DorleTiaClient.SensorManager).SibCurrentPort.Conversion.LowInput.Value*1000;
-					ConvData.InputMaxInput = ((ISensorManager) m_DorleTiaClient.SensorManager).SibCurrentPort.Conversion.HighInput.Value*1000;
+					ConvData.InputMinInput = m_DorleTiaClient.SensorManager.SibCurrentPort.Conversion.LowInput.Value*1000;
+					ConvData.InputMaxInput = m_DorleTiaClient.SensorManager.SibCurrentPort.Conversion.HighInput.Value*1000;
 					ConvData.InputType = "mA";
 					break;
 				default:
@@ -1051,21 +1051,21 @@ namespace Cyrivik.Syrevo.Communication
 					// The input type is set only on the local copy of the status; the port
 					// conversion written below is what reaches the device.
 					CBstatus.Input.InputType = InputType.DUT_U;
-					PortSibVoltageInfo Volt = ((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort;
+					PortSibVoltageInfo Volt = m_DorleTiaClient.SensorManager.SibVoltagePort;
 					Volt.Conversion.LowTemp = Temperature.FromCelsius(ConvData.InputMinTemp);
 					Volt.Conversion.HighTemp = Temperature.FromCelsius(ConvData.InputMaxTemp);
 					Volt.Conversion.LowInput = ConvData.InputMinInput;
 					Volt.Conversion.HighInput = ConvData.InputMaxInput;
-					((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort = Volt;
+					m_DorleTiaClient.SensorManager.SibVoltagePort = Volt;
 					break;
 				case 2:
 					CBstatus.Input.InputType = InputType.DUT_I;
-					PortSibCurrentInfo Curr = ((ISensorManager) m_DorleTiaClient.SensorManager).SibCurrentPort;
+					PortSibCurrentInfo Curr = m_DorleTiaClient.SensorManager.SibCurrentPort;
 					Curr.Conversion.LowTemp = Temperature.FromCelsius(ConvData.InputMinTemp);
 					Curr.Conversion.HighTemp = Temperature.FromCelsius(ConvData.InputMaxTemp);
 					Curr.Conversion.LowInput = ConvData.InputMinInput/1000;
 					Curr.Conversion.HighInput = ConvData.InputMaxInput/1000;
-					((ISensorManager) m_DorleTiaClient.SensorManager).SibCurrentPort = Curr;
+					m_DorleTiaClient.SensorManager.SibCurrentPort = Curr;
 					break;
 				default:
 					return false;
@@ -1074,21 +1074,21 @@ namespace Cyrivik.Syrevo.Communication
 		}
 		public bool ReadCJ_52(ref TColdJunction CJData)
 		{
-			CJData.CJMode = (int) ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort.ColdJunction.Mode;
-			CJData.CJValueMan = (double) ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort.ColdJunction.ManualTemp.Celsius;
+			CJData.CJMode = (int) m_DorleTiaClient.SensorManager.SibTCPort.ColdJunction.Mode;
+			CJData.CJValueMan = m_DorleTiaClient.SensorManager.SibTCPort.ColdJunction.ManualTemp.Celsius;
 			CJData.CJValueAuto = m_DorleTiaClient.SensorManager.SensorCJAmbientStatus.Input.TemperatureValue.Celsius;
 			return true;
 		}
 		public bool WriteCJ_53(TColdJunction CJData)
 		{
-			PortSibTCInfo STC = ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort;
+			PortSibTCInfo STC = m_DorleTiaClient.SensorManager.SibTCPort;
 			ColdJunctionCompensationInfo CJInfo = STC.ColdJunction;
 			// The host's mode int is cast straight to the compensation enum, so its codes must
 			// match the enum values.
 			CJInfo.Mode = (ColdJunctionCompensationInfo.CompensationMode) CJData.CJMode;
 			CJInfo.ManualTemp = Temperature.FromCelsius(CJData.CJValueMan);
 			STC.ColdJunction = CJInfo;
-			((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort = STC;
+			m_DorleTiaClient.SensorManager.SibTCPort = STC;
 			return true;
 		}
 		public bool ReadSutConfiguration_54(ref TSutConfig obj)
@@ -1101,7 +1101,7 @@ namespace Cyrivik.Syrevo.Communication
 			LogicalSensorStatus Sd;
 			InputType Sit;
 			try{
-				Sd = ((ISensorManager) m_DorleTiaClient.SensorManager).LiveSensors.SENSORData;
+				Sd = m_DorleTiaClient.SensorManager.LiveSensors.SENSORData;
 				Sit = Sd.Input.InputType;
 				obj.ConvrtToTemp = Sd.ConvertToTemperature;
 				// The numeric codes are the InputType enum values as ints: 1 and 2 are RTD, 5
@@ -1111,19 +1111,19 @@ namespace Cyrivik.Syrevo.Communication
 				{
 					case 5:
 						obj.InputTyp = 5;
-						obj.CJMode = (int) ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort.ColdJunction.Mode;
-						obj.CJComp = ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort.ColdJunction.ManualTemp.Celsius;
-						obj.InputName = ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort.SensorType;
+						obj.CJMode = (int) m_DorleTiaClient.SensorManager.SibTCPort.ColdJunction.Mode;
+						obj.CJComp = m_DorleTiaClient.SensorManager.SibTCPort.ColdJunction.ManualTemp.Celsius;
+						obj.InputName = m_DorleTiaClient.SensorManager.SibTCPort.SensorType;
 						break;
 					case 1:
 						obj.InputTyp = 1;
-						obj.Wires = ((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort.Config.Wires;
-						obj.InputName = ((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort.SensorType;
+						obj.Wires = m_DorleTiaClient.SensorManager.SibRTDPort.Config.Wires;
+						obj.InputName = m_DorleTiaClient.SensorManager.SibRTDPort.SensorType;
 						break;
 					case 2:
 						obj.InputTyp = 2;
-						obj.Wires = ((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort.Config.Wires;
-						obj.InputName = ((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort.SensorType;
+						obj.Wires = m_DorleTiaClient.SensorManager.SibRTDPort.Config.Wires;
+						obj.InputName = m_DorleTiaClient.SensorManager.SibRTDPort.SensorType;
 						break;
 					case 7:
 						obj.InputTyp = 7;
@@ -1148,65 +1148,65 @@ namespace Cyrivik.Syrevo.Communication
 		{
 			// St starts as the current port type, so an InputTyp matching no case writes the same
 			// type back unchanged.
-			SensorType St = ((ISensorManager) m_DorleTiaClient.SensorManager).SibPort;
-			LogicalSensorStatus Sd = ((ISensorManager) m_DorleTiaClient.SensorManager).LiveSensors.SENSORData;
-			((ISensorManager) m_DorleTiaClient.SensorManager).SensorConvertToTemperature = obj.ConvrtToTemp;
+			SensorType St = m_DorleTiaClient.SensorManager.SibPort;
+			LogicalSensorStatus Sd = m_DorleTiaClient.SensorManager.LiveSensors.SENSORData;
+			m_DorleTiaClient.SensorManager.SensorConvertToTemperature = obj.ConvrtToTemp;
 			switch (obj.InputTyp) 
 			{
 				case 0:
 					St = SensorType.None;
 					break;
 				case 1:
-					PortSibRTDInfo Rtd = ((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort;
+					PortSibRTDInfo Rtd = m_DorleTiaClient.SensorManager.SibRTDPort;
 					Rtd.SensorType = obj.InputName;
 					Rtd.Config.Wires = obj.Wires;
-					((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort = Rtd;
+					m_DorleTiaClient.SensorManager.SibRTDPort = Rtd;
 					St = SensorType.RTD;
 					break;
 				case 2:
-					PortSibRTDInfo Rtd2 = ((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort;
+					PortSibRTDInfo Rtd2 = m_DorleTiaClient.SensorManager.SibRTDPort;
 					Rtd2.SensorType = obj.InputName;
 					Rtd2.Config.Wires = obj.Wires;
-					((ISensorManager) m_DorleTiaClient.SensorManager).SibRTDPort = Rtd2;
+					m_DorleTiaClient.SensorManager.SibRTDPort = Rtd2;
 					St = SensorType.RTD;
 					break;
 				case 7:
 					// For current and voltage, the port is read and written back unchanged. Only
 					// the port type below changes.
-					PortSibCurrentInfo Curr = ((ISensorManager) m_DorleTiaClient.SensorManager).SibCurrentPort;
-					((ISensorManager) m_DorleTiaClient.SensorManager).SibCurrentPort = Curr;
+					PortSibCurrentInfo Curr = m_DorleTiaClient.SensorManager.SibCurrentPort;
+					m_DorleTiaClient.SensorManager.SibCurrentPort = Curr;
 					St = SensorType.Ampere;
 					break;
 				case 6:
-					PortSibVoltageInfo Volt = ((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort;
-					((ISensorManager) m_DorleTiaClient.SensorManager).SibVoltagePort = Volt;
+					PortSibVoltageInfo Volt = m_DorleTiaClient.SensorManager.SibVoltagePort;
+					m_DorleTiaClient.SensorManager.SibVoltagePort = Volt;
 					St = SensorType.Voltage;
 					break;
 				case 5:
-					PortSibTCInfo STC = ((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort;
+					PortSibTCInfo STC = m_DorleTiaClient.SensorManager.SibTCPort;
 					St = SensorType.TC;
 					STC.SensorType = obj.InputName;
 					STC.ColdJunction.Mode = (ColdJunctionCompensationInfo.CompensationMode) obj.CJMode;
 					STC.ColdJunction.ManualTemp = Temperature.FromCelsius(obj.CJComp);
-					((ISensorManager) m_DorleTiaClient.SensorManager).SibTCPort = STC;
+					m_DorleTiaClient.SensorManager.SibTCPort = STC;
 					break;
 			}
-			((ISensorManager) m_DorleTiaClient.SensorManager).SibPort = St;
+			m_DorleTiaClient.SensorManager.SibPort = St;
 			return true;
 		}
 		public TRefSensType ReadRefSensType_57()
 		{
 			TRefSensType RSens;
 			try{
-				RSens.CnvrtReftoTemp = ((ISensorManager) m_DorleTiaClient.SensorManager).XRefConvertToTemperature;	
-				RSens.UseExtReference = ((ISensorManager) m_DorleTiaClient.SensorManager).UseExternalReferenceSensor;
-				RSens.SetFollowsTrue = ((ISensorManager) m_DorleTiaClient.SensorManager).EnableSetFollowsXREF;
-				CalibratorDeviceInfo DevInfo = ((ICalibratorManager) m_DorleTiaClient.CalibratorManager).CalibratorDevice;
+				RSens.CnvrtReftoTemp = m_DorleTiaClient.SensorManager.XRefConvertToTemperature;	
+				RSens.UseExtReference = m_DorleTiaClient.SensorManager.UseExternalReferenceSensor;
+				RSens.SetFollowsTrue = m_DorleTiaClient.SensorManager.EnableSetFollowsXREF;
+				CalibratorDeviceInfo DevInfo = m_DorleTiaClient.CalibratorManager.CalibratorDevice;
 				// The set-follows-XDIFF flag is read only for model ids below 5000. Other models
 				// always report false.
 				if (DevInfo.ModelId<5000) 
 				{
-					RSens.SetFollowsDiff = ((ISensorManager) m_DorleTiaClient.SensorManager).EnableSetFollowsXDIFF;
+					RSens.SetFollowsDiff = m_DorleTiaClient.SensorManager.EnableSetFollowsXDIFF;
 				}
 				else
 				{
@@ -1224,14 +1224,14 @@ namespace Cyrivik.Syrevo.Communication
 		public bool WriteRefSensType_57(TRefSensType RSens)
 		{
 			try{
-				((ISensorManager) m_DorleTiaClient.SensorManager).XRefConvertToTemperature = RSens.CnvrtReftoTemp;
-				((ISensorManager) m_DorleTiaClient.SensorManager).UseExternalReferenceSensor = RSens.UseExtReference;
-				((ISensorManager) m_DorleTiaClient.SensorManager).EnableSetFollowsXREF = RSens.SetFollowsTrue;
-				CalibratorDeviceInfo DevInfo = ((ICalibratorManager) m_DorleTiaClient.CalibratorManager).CalibratorDevice;
+				m_DorleTiaClient.SensorManager.XRefConvertToTemperature = RSens.CnvrtReftoTemp;
+				m_DorleTiaClient.SensorManager.UseExternalReferenceSensor = RSens.UseExtReference;
+				m_DorleTiaClient.SensorManager.EnableSetFollowsXREF = RSens.SetFollowsTrue;
+				CalibratorDeviceInfo DevInfo = m_DorleTiaClient.CalibratorManager.CalibratorDevice;
 				// Mirrors the read: for model ids of 5000 and up, SetFollowsDiff is ignored.
 				if (DevInfo.ModelId<5000) 
 				{
-					((ISensorManager) m_DorleTiaClient.SensorManager).EnableSetFollowsXDIFF = RSens.SetFollowsDiff;
+					m_DorleTiaClient.SensorManager.EnableSetFollowsXDIFF = RSens.SetFollowsDiff;
 				}
 				return true;
 			}catch
@@ -1252,7 +1252,7 @@ namespace Cyrivik.Syrevo.Communication
 			try{
 				if (UseReference)
 				{
-					Cyrivik.Syrevo.Communication.JCDAO.Teds T = ((ISensorManager) m_DorleTiaClient.SensorManager).RibXREFPort.Teds;
+					Cyrivik.Syrevo.Communication.JCDAO.Teds T = m_DorleTiaClient.SensorManager.RibXREFPort.Teds;
 					if (T != null) 
 					{
 						var Rtd = T.Sensor as SensorTemplateRtd;
@@ -1282,7 +1282,7 @@ namespace Cyrivik.Syrevo.Communication
 				}
 				if (UseDif)
 				{
-					Cyrivik.Syrevo.Communication.JCDAO.Teds T = ((ISensorManager) m_DorleTiaClient.SensorManager).RibXDIFFPort.Teds;
+					Cyrivik.Syrevo.Communication.JCDAO.Teds T = m_DorleTiaClient.SensorManager.RibXDIFFPort.Teds;
 					if (T != null) 
 					{
 						XStatus.XDifSerialNo = T.SerialNumberExtended;
@@ -1374,7 +1374,7 @@ namespace Cyrivik.Syrevo.Communication
 			XRef.Correction_B = 0;
 			XRef.Correction_C = 0;
 			try{
-				Cyrivik.Syrevo.Communication.JCDAO.Teds T = ((ISensorManager) m_DorleTiaClient.SensorManager).RibXREFPort.Teds;
+				Cyrivik.Syrevo.Communication.JCDAO.Teds T = m_DorleTiaClient.SensorManager.RibXREFPort.Teds;
 				if (!object.ReferenceEquals(T, null))
 				{
 					XRef.ManufacturerId = T.ManufacturerId;
@@ -1481,9 +1481,9 @@ namespace Cyrivik.Syrevo.Communication
 			bool Ok = true;
 			try{
 				Cyrivik.Syrevo.Communication.JCDAO.Teds T;
-				if (((ISensorManager) m_DorleTiaClient.SensorManager).RibXREFPort.Teds != null) 
+				if (m_DorleTiaClient.SensorManager.RibXREFPort.Teds != null) 
 				{
-					T = ((ISensorManager) m_DorleTiaClient.SensorManager).RibXREFPort.Teds;
+					T = m_DorleTiaClient.SensorManager.RibXREFPort.Teds;
 				}
 				else
 				{
@@ -1564,18 +1564,18 @@ namespace Cyrivik.Syrevo.Communication
 					}
 					// The port is written even when Ok is false, so the header and sensor fields
 					// above are stored whatever the coefficient outcome.
-					PortRibXREFInfo IPort = ((ISensorManager) m_DorleTiaClient.SensorManager).RibXREFPort;
+					PortRibXREFInfo IPort = m_DorleTiaClient.SensorManager.RibXREFPort;
 					IPort.Teds = T;
-					((ISensorManager) m_DorleTiaClient.SensorManager).RibXREFPort = IPort;
+					m_DorleTiaClient.SensorManager.RibXREFPort = IPort;
 					// Each flag is written false and then back to its previous value. The flag is
 					// sent to the device again after the new TEDS data, and the final value is
 					// unchanged.
-					bool UseX = ((ISensorManager) m_DorleTiaClient.SensorManager).UseExternalReferenceSensor;
-					((ISensorManager) m_DorleTiaClient.SensorManager).UseExternalReferenceSensor = false;
-					((ISensorManager) m_DorleTiaClient.SensorManager).UseExternalReferenceSensor = UseX;
-					UseX = ((ISensorManager) m_DorleTiaClient.SensorManager).XRefConvertToTemperature;
-					((ISensorManager) m_DorleTiaClient.SensorManager).XRefConvertToTemperature = false;
-					((ISensorManager) m_DorleTiaClient.SensorManager).XRefConvertToTemperature = UseX;
+					bool UseX = m_DorleTiaClient.SensorManager.UseExternalReferenceSensor;
+					m_DorleTiaClient.SensorManager.UseExternalReferenceSensor = false;
+					m_DorleTiaClient.SensorManager.UseExternalReferenceSensor = UseX;
+					UseX = m_DorleTiaClient.SensorManager.XRefConvertToTemperature;
+					m_DorleTiaClient.SensorManager.XRefConvertToTemperature = false;
+					m_DorleTiaClient.SensorManager.XRefConvertToTemperature = UseX;
 				}
 				else
 				{
@@ -1594,9 +1594,9 @@ namespace Cyrivik.Syrevo.Communication
 			try{
 				Cyrivik.Syrevo.Communication.JCDAO.Teds T;
 				// This call never creates a TEDS. Without an existing XREF TEDS it returns false.
-				if (((ISensorManager) m_DorleTiaClient.SensorManager).RibXREFPort.Teds != null) 
+				if (m_DorleTiaClient.SensorManager.RibXREFPort.Teds != null) 
 				{
-					T = ((ISensorManager) m_DorleTiaClient.SensorManager).RibXREFPort.Teds;
+					T = m_DorleTiaClient.SensorManager.RibXREFPort.Teds;
 				}
 				else
 				{
@@ -1626,9 +1626,9 @@ namespace Cyrivik.Syrevo.Communication
 						RtdIts90.W = SysCal.ITS90_WHR;
 						((Cyrivik.Syrevo.Communication.JCDAO.SensorTemplateRtd) T.Sensor).Coef = RtdIts90;
 					}
-					PortRibXREFInfo IPort = ((ISensorManager) m_DorleTiaClient.SensorManager).RibXREFPort;
+					PortRibXREFInfo IPort = m_DorleTiaClient.SensorManager.RibXREFPort;
 					IPort.Teds = T;
-					((ISensorManager) m_DorleTiaClient.SensorManager).RibXREFPort = IPort;
+					m_DorleTiaClient.SensorManager.RibXREFPort = IPort;
 				}
 				else
 				{
@@ -1695,7 +1695,7 @@ namespace Cyrivik.Syrevo.Communication
 			XDif.Correction_B = 0;
 			XDif.Correction_C = 0;
 			try{
-				Cyrivik.Syrevo.Communication.JCDAO.Teds T = ((ISensorManager) m_DorleTiaClient.SensorManager).RibXDIFFPort.Teds;
+				Cyrivik.Syrevo.Communication.JCDAO.Teds T = m_DorleTiaClient.SensorManager.RibXDIFFPort.Teds;
 				if (!object.ReferenceEquals(T, null))
 				{
 					XDif.ManufacturerId = T.ManufacturerId;
@@ -1776,9 +1776,9 @@ namespace Cyrivik.Syrevo.Communication
 			bool Ok = true;
 			try{
 				Cyrivik.Syrevo.Communication.JCDAO.Teds T;
-				if (((ISensorManager) m_DorleTiaClient.SensorManager).RibXDIFFPort.Teds != null) 
+				if (m_DorleTiaClient.SensorManager.RibXDIFFPort.Teds != null) 
 				{
-					T = ((ISensorManager) m_DorleTiaClient.SensorManager).RibXDIFFPort.Teds;
+					T = m_DorleTiaClient.SensorManager.RibXDIFFPort.Teds;
 				}
 				else
 				{
@@ -1826,13 +1826,13 @@ namespace Cyrivik.Syrevo.Communication
 					{
 						Ok = false;
 					}
-					PortRibXDIFFInfo IPort = ((ISensorManager) m_DorleTiaClient.SensorManager).RibXDIFFPort;
+					PortRibXDIFFInfo IPort = m_DorleTiaClient.SensorManager.RibXDIFFPort;
 					IPort.Teds = T;
-					((ISensorManager) m_DorleTiaClient.SensorManager).RibXDIFFPort = IPort;
+					m_DorleTiaClient.SensorManager.RibXDIFFPort = IPort;
 					// The external-reference flag is written back with the same value it was read
 					// with, so the setting is sent again after the XDIFF TEDS write.
-					bool UseX = ((ISensorManager) m_DorleTiaClient.SensorManager).UseExternalReferenceSensor;
-					((ISensorManager) m_DorleTiaClient.SensorManager).UseExternalReferenceSensor = UseX;
+					bool UseX = m_DorleTiaClient.SensorManager.UseExternalReferenceSensor;
+					m_DorleTiaClient.SensorManager.UseExternalReferenceSensor = UseX;
 				}
 				else
 				{
@@ -1986,7 +1986,7 @@ namespace Cyrivik.Syrevo.Communication
 				switch (IntDataSelect) 
 				{
 					case 0:
-						LogD = ((ISensorManager) m_DorleTiaClient.SensorManager).LiveSensors;
+						LogD = m_DorleTiaClient.SensorManager.LiveSensors;
 						AdConv = m_DorleTiaClient.SensorManager.CBADConverter;
 						// A null converter block is fetched once more. A second null makes the
 						// next access throw into the catch.
@@ -1995,56 +1995,56 @@ namespace Cyrivik.Syrevo.Communication
 							AdConv = m_DorleTiaClient.SensorManager.CBADConverter;
 						}
 						Rd.MeasureUnitType = (byte) LogD.READData.Input.InputType;
-						Rd.Input = (double) AdConv.RTD.Value.InputValue;
+						Rd.Input = AdConv.RTD.Value.InputValue;
 						Rd.TempCelcius = LogD.READData.Input.TemperatureValue.Celsius;
 						Rd.CJTempToInput = 0;
 						break;
 					case 1:
-						LogD = ((ISensorManager) m_DorleTiaClient.SensorManager).LiveSensors;
+						LogD = m_DorleTiaClient.SensorManager.LiveSensors;
 						Rd.MeasureUnitType = (byte) LogD.TRUEData.Input.InputType;
-						Rd.Input = (double) LogD.TRUEData.Input.InputValue;
+						Rd.Input = LogD.TRUEData.Input.InputValue;
 						Rd.TempCelcius = LogD.TRUEData.Input.TemperatureValue.Celsius;
 						Rd.CJTempToInput = 0;
 						break;
 					case 2:
-						LogD = ((ISensorManager) m_DorleTiaClient.SensorManager).LiveSensors;
+						LogD = m_DorleTiaClient.SensorManager.LiveSensors;
 						Rd.MeasureUnitType = (byte) LogD.SENSORData.Input.InputType;
-						Rd.Input = (double) LogD.SENSORData.Input.InputValue;
+						Rd.Input = LogD.SENSORData.Input.InputValue;
 						Rd.TempCelcius = LogD.SENSORData.Input.TemperatureValue.Celsius;
 						Rd.CJTempToInput = 0;
 						break;
 					case 3:
 						STC1S = m_DorleTiaClient.SensorManager.SensorTC1Status;
 						Rd.MeasureUnitType = (byte) STC1S.Input.InputType;
-						Rd.Input = (double) STC1S.Input.InputValue;
+						Rd.Input = STC1S.Input.InputValue;
 						Rd.TempCelcius = STC1S.Input.TemperatureValue.Celsius;
 						Rd.CJTempToInput = 0;
 						break;
 					case 4:
 						STC2S = m_DorleTiaClient.SensorManager.SensorTC2Status;
 						Rd.MeasureUnitType = (byte) STC2S.Input.InputType;
-						Rd.Input = (double) STC2S.Input.InputValue;
+						Rd.Input = STC2S.Input.InputValue;
 						Rd.TempCelcius = STC2S.Input.TemperatureValue.Celsius;
 						Rd.CJTempToInput = 0;
 						break;
 					case 5:
-						LogD = ((ISensorManager) m_DorleTiaClient.SensorManager).LiveSensors;
+						LogD = m_DorleTiaClient.SensorManager.LiveSensors;
 						Rd.MeasureUnitType = (byte) LogD.XDIFFData.Input.InputType;
-						Rd.Input = (double) LogD.XDIFFData.Input.InputValue;
+						Rd.Input = LogD.XDIFFData.Input.InputValue;
 						Rd.TempCelcius = LogD.XDIFFData.Input.TemperatureValue.Celsius;
 						Rd.CJTempToInput = 0;
 						break;
 					case 6:
 						SCBS = m_DorleTiaClient.SensorManager.SensorCBStatus;
 						Rd.MeasureUnitType = (byte) SCBS.Input.InputType;
-						Rd.Input = (double) SCBS.Input.InputValue;
+						Rd.Input = SCBS.Input.InputValue;
 						Rd.TempCelcius = SCBS.Input.TemperatureValue.Celsius;
 						Rd.CJTempToInput = 0;
 						break;
 					case 7:
 						SCJS = m_DorleTiaClient.SensorManager.SensorCJAmbientStatus;
 						Rd.MeasureUnitType = (byte) SCJS.Input.InputType;
-						Rd.Input = (double) SCJS.Input.InputValue;
+						Rd.Input = SCJS.Input.InputValue;
 						Rd.TempCelcius = SCJS.Input.TemperatureValue.Celsius;
 						// Only the CJ ambient channel fills CJTempToInput; every other channel
 						// reports 0.
@@ -2115,7 +2115,7 @@ namespace Cyrivik.Syrevo.Communication
 			// real reading.
 			if (m_DorleTiaClient.AccessManager.LogOn())
 			{
-				JCDAO.LogicalSensorsInfo Log = ((ISensorManager) m_DorleTiaClient.SensorManager).LiveSensors;
+				JCDAO.LogicalSensorsInfo Log = m_DorleTiaClient.SensorManager.LiveSensors;
 				return Log.SENSORData.Input.TemperatureValue.Celsius;
 			}
 			return 0;
@@ -2358,16 +2358,16 @@ namespace Cyrivik.Syrevo.Communication
 		{
 			FPSCRegulationFactorsInfo temp;
 			temp = m_DorleTiaClient.CalibratorManager.FPSCRegulationFactors;
-			temp.F1 = (JCDouble) fpsc.Factor1;
-			temp.F2 = (JCDouble) fpsc.Factor2;
-			temp.F3 = (JCDouble) fpsc.Factor3;
-			temp.F4 = (JCDouble) fpsc.Factor4;
+			temp.F1 = fpsc.Factor1;
+			temp.F2 = fpsc.Factor2;
+			temp.F3 = fpsc.Factor3;
+			temp.F4 = fpsc.Factor4;
 			m_DorleTiaClient.CalibratorManager.FPSCRegulationFactors = temp;
 			return true;
 		}
 		public string GetCalInfo()
 		{
-			string info = Convert.ToString(((ICalibratorManager) m_DorleTiaClient.CalibratorManager).CalibratorDevice);
+			string info = Convert.ToString(m_DorleTiaClient.CalibratorManager.CalibratorDevice);
 			return info;
 		}
 		private List<String> ComPortNames(String VID, String PID)
