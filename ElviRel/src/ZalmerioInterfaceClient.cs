@@ -41,11 +41,11 @@ namespace Cyrivik.Syrevo.Communication
 					sw.WriteLine("DorleTiaClient plugin:" + Ermsg);
 					sw.Close();
 				}
-			}catch(Exception DumpException)
+			}catch(Exception ex)
 			{
 				EventLog eventLog = new EventLog();
 				eventLog.Source = "DorleTiaClient plugin";
-				eventLog.WriteEntry(DumpException.Message);
+				eventLog.WriteEntry(ex.Message);
 			}
 		}
 		/// <summary>
@@ -163,11 +163,9 @@ namespace Cyrivik.Syrevo.Communication
 		public void ConvrtFromUtc(ref TCalDate Wo_Date)
 		{
 			DateTime cDt = new DateTime(Wo_Date.year,Wo_Date.month,Wo_Date.day,Wo_Date.Hour,Wo_Date.Minute,0);
-			DateTime lcDt =  System.DateTime.Now;
 			// A DateTime built from parts has Kind Unspecified, which ToLocalTime treats as UTC.
-			// The device date is taken as UTC and shifted to local time. The line above has no
-			// effect on the result.
-			lcDt = cDt.ToLocalTime();
+			// The device date is taken as UTC and shifted to local time.
+			DateTime lcDt = cDt.ToLocalTime();
 			Wo_Date.year = lcDt.Year;
 			Wo_Date.month =(byte) lcDt.Month;
 			Wo_Date.day =(byte) lcDt.Day;
@@ -446,7 +444,6 @@ namespace Cyrivik.Syrevo.Communication
 				// The value returned is read back from the device after the write, so the host
 				// sees the set-point the device accepted. It is -99999 if any step throws.
 				m_DorleTiaClient.SensorManager.SETTemperature = Temperature.FromCelsius(NewSet);
-                Temperature ts = m_DorleTiaClient.SensorManager.SETTemperature;
 				SetValue = m_DorleTiaClient.SensorManager.SETTemperature.Celsius;
 			}catch(System.Exception)
 			{
@@ -690,12 +687,12 @@ namespace Cyrivik.Syrevo.Communication
 		}
 		public bool ReadClockDate_38(ref TCalDate SystemDate)
 		{
-			DateTime TimeTocite;
+			DateTime CalibratorTime;
 			DateTime ltTime;
-			TimeTocite = m_DorleTiaClient.CalibratorManager.CalibratorClock;
+			CalibratorTime = m_DorleTiaClient.CalibratorManager.CalibratorClock;
 			// The calibrator clock is taken as UTC and shown in local time. WriteClockDate_39
 			// reverses this.
-			ltTime = TimeTocite.ToLocalTime();
+			ltTime = CalibratorTime.ToLocalTime();
 			SystemDate.year = ltTime.Year;
 			SystemDate.month = (byte)ltTime.Month;
 			SystemDate.day = (byte) ltTime.Day;
@@ -746,9 +743,7 @@ namespace Cyrivik.Syrevo.Communication
 		}
 		public bool SetTempUnit_14(int TempUnit)
 		{
-			// The value read here is replaced before use; only the mapped host unit is written.
-			TemperatureUnitType Tunit = m_DorleTiaClient.CalibratorManager.TemperatureUnit;
-			Tunit = TempUnitToXTC(TempUnit);
+			TemperatureUnitType Tunit = TempUnitToXTC(TempUnit);
 			m_DorleTiaClient.CalibratorManager.TemperatureUnit = Tunit;
 			return true;
 		}
@@ -782,14 +777,12 @@ namespace Cyrivik.Syrevo.Communication
 		}
 		public bool WriteSlopeRate_20(double NewSlope)
 		{
-			TemperatureSpan SlopInfo = m_DorleTiaClient.CalibratorManager.SlopeRate;
-			SlopInfo = TemperatureSpan.FromCelsius(NewSlope);
+			TemperatureSpan SlopInfo = TemperatureSpan.FromCelsius(NewSlope);
 			m_DorleTiaClient.CalibratorManager.SlopeRate = SlopInfo;
 			return true;
 		}
 		public bool ReadStabiliy_21(ref TStability StabDef)
 		{
-			bool StabOk = true;
 			StabilitySetupInfo StabInfo;
 			StabInfo = m_DorleTiaClient.SensorManager.StabilitySetup;
 			StabDef.Dut_Active = StabInfo.SENSORStabilityEnabled;
@@ -802,7 +795,7 @@ namespace Cyrivik.Syrevo.Communication
 			StabDef.IRef_ExtTime = ((int) StabInfo.IREFExtendedStabilityTime/60);
 			StabDef.XRef_Time = ((int) StabInfo.XREFStabilityTime/60);
 			StabDef.XRef_Tol = StabInfo.XREFStabilityTolerance.Celsius;
-			return StabOk;
+			return true;
 		}
 		public bool WriteStability_22(TStability StabDef)
 		{
@@ -1149,7 +1142,6 @@ namespace Cyrivik.Syrevo.Communication
 			// St starts as the current port type, so an InputTyp matching no case writes the same
 			// type back unchanged.
 			SensorType St = m_DorleTiaClient.SensorManager.SibPort;
-			LogicalSensorStatus Sd = m_DorleTiaClient.SensorManager.LiveSensors.SENSORData;
 			m_DorleTiaClient.SensorManager.SensorConvertToTemperature = obj.ConvrtToTemp;
 			switch (obj.InputTyp) 
 			{
@@ -1256,7 +1248,6 @@ namespace Cyrivik.Syrevo.Communication
 					if (T != null) 
 					{
 						var Rtd = T.Sensor as SensorTemplateRtd;
-						var RRT2 = T.Sensor as SensorTemplateTc;
 						if (Rtd != null) 
 						{
 							XStatus.RefSerialNo = T.SerialNumberExtended;
@@ -2076,14 +2067,11 @@ namespace Cyrivik.Syrevo.Communication
 		}
 		public double ReadCJInputAdjustment_78()
 		{
-			double CJA = -99999;
-			CJA = m_DorleTiaClient.CalibratorManager.CJAdjustmentCoefficient.Value;
-			return CJA;
+			return m_DorleTiaClient.CalibratorManager.CJAdjustmentCoefficient.Value;
 		}
 		public bool WriteCJInputAdjustment_79(double CJAdjust)
 		{
-			JCDouble AddJAdd = (JCDouble) CJAdjust;
-			m_DorleTiaClient.CalibratorManager.CJAdjustmentCoefficient = AddJAdd;
+			m_DorleTiaClient.CalibratorManager.CJAdjustmentCoefficient = CJAdjust;
 			return true;
 		}
 		public byte ReadFrequency_93()
@@ -2102,8 +2090,7 @@ namespace Cyrivik.Syrevo.Communication
 		}
 		public uint ReadCountry_95()
 		{
-			uint Lang = m_DorleTiaClient.CalibratorManager.CountryProtection;
-			return Lang;
+			return m_DorleTiaClient.CalibratorManager.CountryProtection;
 		}
 		public bool WriteCountry_96(TLanguage Lang)
 		{
@@ -2122,8 +2109,7 @@ namespace Cyrivik.Syrevo.Communication
 		}
 		public uint ReadSensorCode_97()
 		{
-			uint Lang = m_DorleTiaClient.CalibratorManager.SensorProtection;
-			return Lang;
+			return m_DorleTiaClient.CalibratorManager.SensorProtection;
 		}
 		public bool WriteSensorCode_98(TSensCode SensCode)
 		{
@@ -2367,8 +2353,7 @@ namespace Cyrivik.Syrevo.Communication
 		}
 		public string GetCalInfo()
 		{
-			string info = Convert.ToString(m_DorleTiaClient.CalibratorManager.CalibratorDevice);
-			return info;
+			return Convert.ToString(m_DorleTiaClient.CalibratorManager.CalibratorDevice);
 		}
 		private List<String> ComPortNames(String VID, String PID)
 		{
@@ -2423,7 +2408,6 @@ namespace Cyrivik.Syrevo.Communication
 				foreach (var port in lPortList)
 				{
 					ComObj temp = new ComObj();
-					int t = port.Length;
 					string comNo = string.Empty;
 					int StartPos = -1;
 					int NumWidth = 1;
@@ -2527,9 +2511,6 @@ namespace Cyrivik.Syrevo.Communication
 					{
 						comObj.PortNo = comNo;
 						// "ZALMERIO Temperature Calibration(COM3)-2";
-						int s3 = devNameString.IndexOf("ZALMERIO Temperature");
-						int s =  devNameString.IndexOf("CTC");
-						int s2=  devNameString.IndexOf("Signal Calibrator");
 						// "CTC" is tested before "ZALMERIO Temperature", so a name containing both
 						// is tagged CTC.
 						if (devNameString.Contains("CTC"))
