@@ -1097,36 +1097,36 @@ namespace Cyrivik.Syrevo.Communication
 				Sd = m_DorleTiaClient.SensorManager.LiveSensors.SENSORData;
 				Sit = Sd.Input.InputType;
 				obj.ConvrtToTemp = Sd.ConvertToTemperature;
-				// The numeric codes are the InputType enum values as ints: 1 and 2 are RTD, 5
+				// The host's codes are the InputType values as ints: 1 and 2 are RTD, 5
 				// thermocouple, 6 voltage, 7 current, 0 off. Any other type keeps the zeroed
 				// defaults and still returns true.
-				switch ((int) Sit) 
+				switch (Sit) 
 				{
-					case 5:
+					case InputType.DUT_TC:
 						obj.InputTyp = 5;
 						obj.CJMode = (int) m_DorleTiaClient.SensorManager.SibTCPort.ColdJunction.Mode;
 						obj.CJComp = m_DorleTiaClient.SensorManager.SibTCPort.ColdJunction.ManualTemp.Celsius;
 						obj.InputName = m_DorleTiaClient.SensorManager.SibTCPort.SensorType;
 						break;
-					case 1:
+					case InputType.DUT_RTD_400:
 						obj.InputTyp = 1;
 						obj.Wires = m_DorleTiaClient.SensorManager.SibRTDPort.Config.Wires;
 						obj.InputName = m_DorleTiaClient.SensorManager.SibRTDPort.SensorType;
 						break;
-					case 2:
+					case InputType.DUT_RTD_4000:
 						obj.InputTyp = 2;
 						obj.Wires = m_DorleTiaClient.SensorManager.SibRTDPort.Config.Wires;
 						obj.InputName = m_DorleTiaClient.SensorManager.SibRTDPort.SensorType;
 						break;
-					case 7:
+					case InputType.DUT_I:
 						obj.InputTyp = 7;
 						obj.InputName = "mA";
 						break;
-					case 6:
+					case InputType.DUT_U:
 						obj.InputTyp = 6;
 						obj.InputName = "Volt";
 						break;
-					case 0:
+					case InputType.DUMMY:
 						obj.InputTyp = 0;
 						break;
 				}
